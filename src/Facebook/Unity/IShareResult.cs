@@ -1,0 +1,16 @@
+namespace Facebook.Unity
+{
+    /// <summary>
+    /// Share response.
+    /// </summary>
+    public interface IShareResult : IResult
+    {
+        /// <summary>
+        /// Gets the posted ID.
+        /// </summary>
+        string PostId
+        {
+            get;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PauseMenuFingerSelection : MonoBehaviour {
+    private void Start () {
+
+        // Only turns the toggle on; when the mode is off, the toggle keeps its default state.
+        if (LevelPrefs.OneFingerEnabled)
+        {
+            GetComponent<Toggle>().isOn = true;
+        }
+    }
+}
