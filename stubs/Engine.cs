@@ -273,6 +273,7 @@ namespace UnityEngine
                         f.SetValue(pair.Value, Map(f.GetValue(pair.Key), map));
                 if (pair.Key is Behaviour b) ((Behaviour)pair.Value).enabled = b.enabled;
             }
+            made.name = source.name + "(Clone)";
             if (parent is null)
             {
                 made.transform.position = source.transform.position;

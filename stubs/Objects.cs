@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name { get; set; }
+        public virtual string name { get; set; }
         internal bool destroyed;
 
         static Object Alive(Object o) => o is null || o.destroyed ? null : o;
@@ -88,6 +88,7 @@ namespace UnityEngine
         internal bool awoken;
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public bool CompareTag(string t) => gameObject.CompareTag(t);
         public T GetComponent<T>() => gameObject.GetComponent<T>();

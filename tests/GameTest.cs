@@ -41,11 +41,23 @@ public abstract class GameTest : IDisposable
         Facebook.Unity.FB.Reset();
     }
 
+    /// <summary>Starts the game: the example's scenes, the menu loaded and its first frame run.</summary>
+    protected static void Play()
+    {
+        Scenes.Register();
+        Load(0);
+        Engine.Step();
+    }
+
     protected static void Load(int buildIndex)
     {
         SceneManager.LoadScene(buildIndex);
         Engine.Step();
     }
+
+    protected static void Click(string name) => GameObject.Find(name).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+
+    protected static int Scene => SceneManager.GetActiveScene().buildIndex;
 
     protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 

@@ -1,0 +1,272 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// The host's scenes, built in code as the scene files would hold them: 0 the menu, 1 level
+/// selection, 2 to 9 levels 1 to 8, 10 to 13 the secret levels, 14 the tutorial scene.
+/// </summary>
+public static class Scenes
+{
+    static readonly Material sides = new Material { name = "Sides" }, ring = new Material { name = "Ring" };
+    static readonly Texture2D blank = new Texture2D(1, 1);
+
+    public static void Register()
+    {
+        SceneManager.AddScene(Menu);
+        SceneManager.AddScene(LevelSelection);
+        for (int level = 1; level <= 12; level++)
+        {
+            int n = level;
+            SceneManager.AddScene(() => Level(n));
+        }
+        SceneManager.AddScene(TutorialScreen);
+    }
+
+    /// <summary>Sets a field as the scene file would, private ones included.</summary>
+    public static void Set(object target, string field, object value)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+            if (t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo f)
+            {
+                f.SetValue(target, value);
+                return;
+            }
+        throw new MissingFieldException(target.GetType().Name, field);
+    }
+
+    static GameObject Obj(string name, Transform parent, params Type[] types)
+    {
+        var g = new GameObject(name, types);
+        g.transform.SetParent(parent, false);
+        return g;
+    }
+
+    static GameObject UI(string name, Transform parent, params Type[] types) => Obj(name, parent, types.Prepend(typeof(RectTransform)).ToArray());
+
+    static GameObject At(this GameObject g, float x, float y, float scaleX = 1, float scaleY = 1)
+    {
+        g.transform.localPosition = new Vector3(x, y, 0);
+        g.transform.localScale = new Vector3(scaleX, scaleY, 1);
+        return g;
+    }
+
+    static T With<T>(this T component, params object[] fields) where T : Component
+    {
+        for (int i = 0; i < fields.Length; i += 2) Set(component, (string)fields[i], fields[i + 1]);
+        return component;
+    }
+
+    static GameObject Button(string name, Transform parent, UnityEngine.Object target, string method, object argument = null)
+    {
+        GameObject g = UI(name, parent, typeof(Image), typeof(Button));
+        if (target != null) g.GetComponent<Button>().onClick.AddPersistentListener(target, method, argument);
+        return g;
+    }
+
+    static Text Label(string name, Transform parent, string text = "")
+    {
+        var t = UI(name, parent, typeof(Text)).GetComponent<Text>();
+        t.text = text;
+        return t;
+    }
+
+    static AnimationClip Clip(string name, float length, WrapMode wrapMode = WrapMode.Once) =>
+        new AnimationClip { name = name, length = length, wrapMode = wrapMode };
+
+    static Animation Animate(GameObject g, params AnimationClip[] clips)
+    {
+        var a = g.AddComponent<Animation>();
+        foreach (AnimationClip c in clips) a.AddClip(c, c.name);
+        a.clip = clips[0];
+        return a;
+    }
+
+    static AudioSource Audio(GameObject g, string clip)
+    {
+        var a = g.AddComponent<AudioSource>();
+        a.clip = new AudioClip(clip);
+        return a;
+    }
+
+    static Camera MainCamera()
+    {
+        var cam = Obj("Main Camera", null, typeof(Camera)).At(0, 0);
+        cam.tag = "MainCamera";
+        cam.transform.position = new Vector3(0, 0, -10);
+        cam.GetComponent<Camera>().backgroundColor = new Color32(237, 237, 237, 255);
+        return cam.GetComponent<Camera>();
+    }
+
+    static void Sides()
+    {
+        GameObject side = Obj("Side", Obj("Sides", null).transform, typeof(MeshRenderer));
+        side.GetComponent<MeshRenderer>().sharedMaterial = sides;
+    }
+
+    static GameObject Fade(GameObject g = null)
+    {
+        g = g ?? Obj("Fade", null);
+        g.AddComponent<LevelFade>().With("fadeOutTexture", blank, "levelFadeSpeed", 1f);
+        return g;
+    }
+
+    static void Menu()
+    {
+        GameObject sound = Obj("GameSound", null, typeof(Sound));
+        Audio(sound, "Opening");
+        Audio(sound, "Music").Play();
+        new GameObject("LevelPrefs", typeof(LevelPrefs), typeof(AdManager));
+        MainCamera();
+        Sides();
+        Obj("circle_shadow", null, typeof(SpriteRenderer));
+        GameObject circle = Obj("TargetCircle", null, typeof(SpriteRenderer)).At(0, 2);
+        Obj("Inner", circle.transform, typeof(SpriteRenderer));
+
+        GameObject fade = Fade(new GameObject("Fade"));
+        var menu = fade.AddComponent<Menu>();
+        Transform canvas = UI("Canvas", null, typeof(Canvas)).transform;
+        Text title = Label("Title", canvas, "Slingshot");
+        Text tap = Label("TapInfo", canvas, "Tap to begin");
+        GameObject soundButton = Button("Sound", canvas, menu, "SoundOnOff");
+        GameObject musicButton = Button("Music", canvas, menu, "MusicOnOff");
+        GameObject tryMe = UI("TryMe", canvas);
+        tryMe.SetActive(false);
+        menu.With("title", title, "tapInfo", tap.gameObject, "targetCircle", circle.transform, "soundButton", soundButton.GetComponent<Image>(),
+            "musicButton", musicButton.GetComponent<Image>(), "tryMe", tryMe);
+        Button("Tap", canvas, menu, "TapToBegin");
+    }
+
+    static void LevelSelection()
+    {
+        MainCamera();
+        Fade();
+        Sides();
+        Transform canvas = UI("Canvas", null, typeof(Canvas)).transform;
+        GameObject scroll = UI("Scroll", canvas, typeof(ScrollRect));
+        GameObject levels = UI("Levels", scroll.transform);
+        scroll.GetComponent<ScrollRect>().content = (RectTransform)levels.transform;
+        var selection = levels.AddComponent<LevelSelectionScript>();
+        GameObject icon = Icon("Icon", levels.transform);
+        icon.transform.GetChild(0).GetComponent<Text>().text = "1";
+        GameObject secret = Icon("SecretIcon", levels.transform);
+        secret.SetActive(false);
+        selection.With("levelIconObject", icon, "seperate", UI("Separator", levels.transform).transform, "secretSeperate", UI("SecretSeparator", levels.transform).transform,
+            "secretLevelIconObject", secret, "skipLevelIconObject", true, "firstBuildIndex", 2, "iconNumberInARow", 4,
+            "horizontalSpaceBetweenIcons", 120f, "verticalSpaceBetweenIcons", 130f, "bLevelsBegin", 5, "secretLevelCount", 4);
+        Label("Sapan", canvas, "Levels");
+        UI("Back", canvas, typeof(Image), typeof(Button));
+    }
+
+    /// <summary>A level icon: child 0 the number, child 1 three stars, child 2 the lock.</summary>
+    static GameObject Icon(string name, Transform parent)
+    {
+        GameObject icon = UI(name, parent, typeof(Image), typeof(Button));
+        Label("Number", icon.transform);
+        Transform stars = UI("Stars", icon.transform).transform;
+        for (int i = 1; i <= 3; i++) UI("Star" + i, stars, typeof(Image)).SetActive(false);
+        UI("Lock", icon.transform, typeof(Image)).SetActive(false);
+        return icon;
+    }
+
+    static void Level(int number)
+    {
+        new GameObject("Managers", typeof(LevelPrefs), typeof(ThemeSwitch), typeof(AdManager), typeof(AdEnabler));
+        MainCamera().gameObject.AddComponent<CameraShake>();
+        Fade();
+        Sides();
+
+        GameObject touch = Obj("Touch Control", null, typeof(SpriteRenderer), typeof(LineRenderer)).At(0, -3.5f);
+        Audio(touch, "Stretch");
+        Obj("Aim", touch.transform, typeof(LineRenderer));
+        GameObject dotted = Obj("Dotted Line", null, typeof(SpriteRenderer)).At(0, -2);
+        dotted.GetComponent<SpriteRenderer>().color = new Color32(120, 120, 120, 255);
+        touch.AddComponent<TouchControl>().With("dottedLine", dotted.GetComponent<SpriteRenderer>(), "releaseSound", new AudioClip("Release"), "ballForce", 3f);
+        touch.AddComponent<OneFingerTouchControl>();
+        GameObject area = Obj("Touch Area", null, typeof(BoxCollider2D)).At(0, -3.5f, 5.625f, 3);
+        area.tag = "Touch";
+        area.layer = 8;
+        Obj("Play Area", null, typeof(BoxCollider2D)).At(0, 1.5f, 5.625f, 7).layer = 8;
+
+        GameObject ball = Obj("Main Ball", null, typeof(SpriteRenderer), typeof(TrailRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D)).At(0, -3.5f, 0.3f, 0.3f);
+        ball.tag = "Player";
+        Audio(ball, "Hit");
+        ball.AddComponent<BallCollisionSound>();
+        Audio(Obj("Break Effect", ball.transform), "Break");
+
+        GameObject target = Obj("Target", null).At(0, 3);
+        Audio(target, "Basket");
+        target.AddComponent<BoxCollider2D>().isTrigger = true;
+        target.AddComponent<TargetScript>().With("requiredTag", "Player", "threeStarTime", 2f, "twoStarTime", 4f, "oneStarTime", 6f);
+        Obj("Ring", target.transform, typeof(MeshRenderer)).GetComponent<MeshRenderer>().sharedMaterial = ring;
+
+        GameObject canvas = UI("Canvas", null, typeof(Canvas));
+        var next = canvas.AddComponent<NextLevel>();
+        Transform tutorial = UI("Tutorial", canvas.transform).transform;
+        tutorial.gameObject.SetActive(false);
+        GameObject[] steps = Enumerable.Range(1, 4).Select(i => UI("Step" + i, tutorial)).ToArray();
+        Array.ForEach(steps, s => s.SetActive(false));
+        canvas.AddComponent<TwoFingerTutorial>().With("tutos", steps, "touchObj", touch).enabled = false;
+        GameObject oneFinger = UI("TutorialOneFing", canvas.transform);
+        oneFinger.SetActive(false);
+
+        GameObject pause = UI("PauseMenu", canvas.transform, typeof(PauseSwipeUp));
+        pause.GetComponent<PauseSwipeUp>().enabled = false;
+        Panel(pause, 600, 300);
+        Label("TimeElapsed", pause.transform);
+        StarCheck(pause.transform);
+        Button("Continue", pause.transform, next, "Continue");
+        Button("Replay", pause.transform, next, "Replay");
+        Button("Exit", pause.transform, next, "Exit");
+
+        GameObject finger = UI("FingerSelect", canvas.transform, typeof(Toggle));
+        Panel(finger, 200, -100);
+        var enabler = finger.AddComponent<OneFingerEnabler>().With("oneFingTutorial", oneFinger, "twoFingTutorial", tutorial.gameObject);
+        finger.AddComponent<PauseMenuFingerSelection>();
+        finger.GetComponent<Toggle>().onValueChanged.AddPersistentListener(enabler, "FingerChange");
+
+        GameObject end = UI("End", canvas.transform);
+        Transform image = UI("Image", end.transform).transform;
+        Label("TimeElapsedEnd", image);
+        StarCheck(image);
+        Button("Next", end.transform, next, "Next");
+        Button("Replay", end.transform, next, "Replay");
+        Button("Exit", end.transform, next, "Exit");
+        end.SetActive(false);
+
+        UI("Arrow", UI("Warning", canvas.transform).transform).SetActive(false);
+        foreach (string star in new[] { "StarMid", "StarLft", "StarRgt" })
+        {
+            GameObject s = UI(star, canvas.transform, typeof(Image));
+            Animate(s, Clip("StarPop", 0.5f));
+            Audio(s, "Star");
+        }
+        Button("Pause", canvas.transform, next, "Pause");
+        UI("Level", canvas.transform, typeof(Text), typeof(CurrentLevel));
+    }
+
+    static void Panel(GameObject g, float height, float y)
+    {
+        var rt = (RectTransform)g.transform;
+        rt.sizeDelta = new Vector2(0, height);
+        rt.anchoredPosition = new Vector2(0, y);
+    }
+
+    static void StarCheck(Transform parent)
+    {
+        Transform check = UI("StarCheck", parent).transform;
+        foreach (string s in new[] { "ThreeStar", "TwoStar", "OneStar" }) Label(s, check);
+    }
+
+    static void TutorialScreen()
+    {
+        MainCamera();
+        Fade();
+        Text tap = Label("Tap", UI("Canvas", null, typeof(Canvas)).transform, "Tap to continue");
+        tap.enabled = false;
+        Obj("TutorialScene", null, typeof(TutorialScene)).GetComponent<TutorialScene>().With("tap", tap);
+    }
+}
