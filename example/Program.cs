@@ -52,7 +52,11 @@ public static class Program
 
     static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
-    static void Click(string name) => GameObject.Find(name).GetComponent<Button>().onClick.Invoke();
+    static void Click(string name)
+    {
+        var button = GameObject.Find(name).GetComponent<Button>();
+        if (button.interactable) button.onClick.Invoke();
+    }
 
     /// <summary>One finger: touch in the Touch area, drag down, release.</summary>
     static void Shot()

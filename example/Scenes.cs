@@ -138,6 +138,34 @@ public static class Scenes
         menu.With("title", title, "tapInfo", tap.gameObject, "targetCircle", circle.transform, "soundButton", soundButton.GetComponent<Image>(),
             "musicButton", musicButton.GetComponent<Image>(), "tryMe", tryMe);
         Button("Tap", canvas, menu, "TapToBegin");
+
+        GameObject dark = Button("Dark", canvas, null, null);
+        dark.GetComponent<Button>().onClick.AddPersistentListener(menu, "SwitchColorButton", dark.GetComponent<Image>());
+        GameObject info = Button("Info", canvas, null, null).At(900, 1750);
+        info.GetComponent<Button>().onClick.AddPersistentListener(menu, "Info", info);
+        UI("Icon", info.transform, typeof(Image));
+        Label("Label", info.transform, "i");
+        UI("View", info.transform).SetActive(false);
+        Button("Link", canvas, menu, "OpenLink", "https://example.com/more-games");
+        UI("Finger", canvas, typeof(Toggle)).GetComponent<Toggle>().onValueChanged.AddPersistentListener(menu, "OneFingerEnable");
+
+        var fingers = UI("FingerSelection", canvas, typeof(FingerSelection)).GetComponent<FingerSelection>();
+        Button("OneFinger", fingers.transform, fingers, "OneFingerEnable");
+        Button("TwoFinger", fingers.transform, fingers, "TwoFingerEnable");
+        Button("Play", fingers.transform, fingers, "Continue");
+
+        Transform rate = UI("RateRoot", canvas).transform;
+        var rateUs = UI("RateUs", UI("RatePanel", rate).transform, typeof(RateUs)).GetComponent<RateUs>();
+        Button("Rate", rateUs.transform, rateUs, "Rate");
+        Button("Later", rateUs.transform, rateUs, "Later");
+        UI("Stars", rate);
+
+        GameObject texts = UI("Texts", null, typeof(Canvas));
+        Label("Slogan", texts.transform, "Hedefi vur").gameObject.AddComponent<Localization>()
+            .With("english", "Hit the target", "spanish", "Da en el blanco", "german", "Triff das Ziel", "french", "Touche la cible");
+        GameObject language = UI("Language", canvas, typeof(Dropdown));
+        var select = language.AddComponent<LanguageSelect>().With("canvas", texts);
+        language.GetComponent<Dropdown>().onValueChanged.AddPersistentListener(select, "Language");
     }
 
     static void LevelSelection()
@@ -158,7 +186,17 @@ public static class Scenes
             "secretLevelIconObject", secret, "skipLevelIconObject", true, "firstBuildIndex", 2, "iconNumberInARow", 4,
             "horizontalSpaceBetweenIcons", 120f, "verticalSpaceBetweenIcons", 130f, "bLevelsBegin", 5, "secretLevelCount", 4);
         Label("Sapan", canvas, "Levels");
-        UI("Back", canvas, typeof(Image), typeof(Button));
+        GameObject back = Button("Back", canvas, null, null);
+        back.GetComponent<Button>().onClick.AddPersistentListener(back.AddComponent<OpenLink>(), "LoadMenu");
+
+        var tabs = scroll.AddComponent<MenuTabAndColor>();
+        Button[] buttons = new[] { "GoToOneBall", "GoToTwoBall", "GoToSecret" }.Select((m, i) => Button("Tab" + (i + 1), canvas, tabs, m).GetComponent<Button>()).ToArray();
+        tabs.With("tab1", buttons[0], "tab2", buttons[1], "tab3", buttons[2], "lrLines", new[] { UI("Line1", canvas, typeof(Image)).GetComponent<Image>(), UI("Line2", canvas, typeof(Image)).GetComponent<Image>() });
+        scroll.GetComponent<ScrollRect>().onValueChanged.AddPersistentListener(tabs, "ScrollChange");
+
+        GameObject hint = UI("SecretInfo", canvas, typeof(Image), typeof(SecretLevelInfo));
+        Label("Hint", hint.transform, "Get three stars in every level");
+        secret.transform.GetChild(2).gameObject.AddComponent<Button>().onClick.AddPersistentListener(hint.GetComponent<SecretLevelInfo>(), "ShowInfo", secret);
     }
 
     /// <summary>A level icon: child 0 the number, child 1 three stars, child 2 the lock.</summary>
@@ -232,6 +270,7 @@ public static class Scenes
         Transform image = UI("Image", end.transform).transform;
         Label("TimeElapsedEnd", image);
         StarCheck(image);
+        Label("WellDone", end.transform, "Tebrikler").gameObject.AddComponent<Localization>().With("english", "Well done", "spanish", "Bien hecho");
         Button("Next", end.transform, next, "Next");
         Button("Replay", end.transform, next, "Replay");
         Button("Exit", end.transform, next, "Exit");

@@ -75,6 +75,7 @@ public class ThemeSwitch : MonoBehaviour
 			var targetColor = target.GetComponent<MeshRenderer>().sharedMaterial;
 			targetColor.color = new Color32(58, 58, 58, 255);
 			
+			BlockShadowColorOffset = 10;
         }
     }
 }

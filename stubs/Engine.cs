@@ -46,6 +46,7 @@ namespace UnityEngine
             Screen.height = 1920;
             GUI.Clear();
             Application.Clear();
+            Debug.exceptions.Clear();
             PlayerPrefs.Open(prefsPath);
             Advertisements.Advertisement.Clear();
             Analytics.Analytics.events.Clear();

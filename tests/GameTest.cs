@@ -17,7 +17,19 @@ public abstract class GameTest : IDisposable
 
     protected GameTest() => Restart();
 
-    public void Dispose() => File.Delete(prefs);
+    public void Dispose()
+    {
+        File.Delete(prefs);
+        Assert.Empty(Debug.exceptions);
+    }
+
+    /// <summary>Saves level statuses as TargetScript does: 500 bytes, the first ones given, the rest locked.</summary>
+    protected static void SaveStatuses(params byte[] first)
+    {
+        byte[] all = Enumerable.Repeat((byte)255, 500).ToArray();
+        first.CopyTo(all, 0);
+        PlayerPrefs.SetString("LevelStatus", Convert.ToBase64String(all));
+    }
 
     static readonly List<(FieldInfo field, object value)> statics = new List<(FieldInfo, object)>();
 
@@ -55,7 +67,32 @@ public abstract class GameTest : IDisposable
         Engine.Step();
     }
 
-    protected static void Click(string name) => GameObject.Find(name).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+    /// <summary>A tap on a button: it takes the click only while interactable.</summary>
+    protected static void Tap(UnityEngine.UI.Button button)
+    {
+        if (button.interactable) button.onClick.Invoke();
+    }
+
+    protected static void Click(string name) => Tap(Find<UnityEngine.UI.Button>(name));
+
+    /// <summary>The pixel where a world point shows on the screen.</summary>
+    protected static Vector2 Px(float x, float y) => Camera.main.WorldToScreenPoint(new Vector3(x, y));
+
+    /// <summary>The fingers on the screen for one frame.</summary>
+    protected static void Touch(params Touch[] touches)
+    {
+        Input.SetTouches(touches);
+        Engine.Step();
+        Input.SetTouches();
+    }
+
+    /// <summary>One finger: down at a, moved to b, lifted.</summary>
+    protected static void Shot(Vector2 a, Vector2 b)
+    {
+        Touch(new Touch(0, Px(a.x, a.y), TouchPhase.Began));
+        Touch(new Touch(0, Px(b.x, b.y), TouchPhase.Moved, Px(b.x, b.y) - Px(a.x, a.y)));
+        Touch(new Touch(0, Px(b.x, b.y), TouchPhase.Ended));
+    }
 
     protected static int Scene => SceneManager.GetActiveScene().buildIndex;
 
