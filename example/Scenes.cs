@@ -240,6 +240,7 @@ public static class Scenes
         target.AddComponent<BoxCollider2D>().isTrigger = true;
         target.AddComponent<TargetScript>().With("requiredTag", "Player", "threeStarTime", 2f, "twoStarTime", 4f, "oneStarTime", 6f);
         Obj("Ring", target.transform, typeof(MeshRenderer)).GetComponent<MeshRenderer>().sharedMaterial = ring;
+        if (number == 3) Required(new Vector2(-1, 0), new Vector2(1, 0));
 
         GameObject canvas = UI("Canvas", null, typeof(Canvas));
         var next = canvas.AddComponent<NextLevel>();
@@ -285,6 +286,22 @@ public static class Scenes
         }
         Button("Pause", canvas.transform, next, "Pause");
         UI("Level", canvas.transform, typeof(Text), typeof(CurrentLevel));
+    }
+
+    /// <summary>Required blocks under "Required": the target counts only once their BoxHit has played.</summary>
+    static void Required(params Vector2[] places)
+    {
+        Transform required = Obj("Required", null).transform;
+        for (int i = 0; i < places.Length; i++)
+        {
+            GameObject block = Obj("Block" + (i + 1), required, typeof(SpriteRenderer), typeof(BoxCollider2D)).At(places[i].x, places[i].y, 1, 0.3f);
+            block.tag = "Block";
+            AnimationClip hit = Clip("BoxHit", 0.3f), back = Clip("BoxHitReverse", 0.3f);
+            hit.SetCurve("", typeof(Block), "m_Enabled", new AnimationCurve(new Keyframe(0, 1), new Keyframe(0.3f, 0)));
+            back.SetCurve("", typeof(SpriteRenderer), "m_Enabled", new AnimationCurve(new Keyframe(0, 1)));
+            Animate(block, back, hit, Clip("BoxLeft", 0.3f));
+            block.AddComponent<Block>();
+        }
     }
 
     static void Panel(GameObject g, float height, float y)

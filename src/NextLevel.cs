@@ -41,6 +41,8 @@ public class NextLevel : MonoBehaviour
         dottedLine = touchControl.dottedLine;
         defDotColor = dottedLine.color;
         TargetScript.isGameFinished = false;
+        menuElapsedTime = 0;
+        gamePaused = false;
     }
 
     public void Next()

@@ -259,6 +259,18 @@ namespace UnityEngine
             r.until = r.routine.Current is WaitForSeconds w ? Time.now + w.seconds : 0;
         }
 
+        /// <summary>As the engine loads a script's serialized fields: strings and arrays are empty, not null.</summary>
+        internal static void Deserialize(Component c)
+        {
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.GetValue(c) == null)
+                    {
+                        if (f.FieldType == typeof(string)) f.SetValue(c, "");
+                        else if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                    }
+        }
+
         /// <summary>Instantiate: copies the hierarchy with each component's field values, references into it pointing at the copies.</summary>
         internal static T Copy<T>(T original, Transform parent) where T : Object
         {

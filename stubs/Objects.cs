@@ -67,6 +67,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
+            if (c is MonoBehaviour) Engine.Deserialize(c);
             Attach(c);
             if (Engine.building == 0 && activeInHierarchy) Engine.Wake(c);
             return c;
