@@ -32,7 +32,7 @@ public static class Scenes
         for (Type t = target.GetType(); t != null; t = t.BaseType)
             if (t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo f)
             {
-                f.SetValue(target, value);
+                f.SetValue(target, f.FieldType.IsEnum ? Enum.ToObject(f.FieldType, value) : value);
                 return;
             }
         throw new MissingFieldException(target.GetType().Name, field);
@@ -240,7 +240,6 @@ public static class Scenes
         target.AddComponent<BoxCollider2D>().isTrigger = true;
         target.AddComponent<TargetScript>().With("requiredTag", "Player", "threeStarTime", 2f, "twoStarTime", 4f, "oneStarTime", 6f);
         Obj("Ring", target.transform, typeof(MeshRenderer)).GetComponent<MeshRenderer>().sharedMaterial = ring;
-        if (number == 3) Required(new Vector2(-1, 0), new Vector2(1, 0));
 
         GameObject canvas = UI("Canvas", null, typeof(Canvas));
         var next = canvas.AddComponent<NextLevel>();
@@ -286,6 +285,16 @@ public static class Scenes
         }
         Button("Pause", canvas.transform, next, "Pause");
         UI("Level", canvas.transform, typeof(Text), typeof(CurrentLevel));
+
+        if (number == 3)
+        {
+            Required(new Vector2(-1, 0), new Vector2(1, 0));
+            Obj("Old Block", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(OldBlock)).At(0, 1, 1, 0.3f).tag = "Block";
+        }
+        else if (number == 5) MovingBlocks();
+        else if (number == 6) Turning();
+        else if (number == 7) Portals();
+        else if (number == 8) Pieces(target.GetComponent<TargetScript>());
     }
 
     /// <summary>Required blocks under "Required": the target counts only once their BoxHit has played.</summary>
@@ -302,6 +311,66 @@ public static class Scenes
             Animate(block, back, hit, Clip("BoxLeft", 0.3f));
             block.AddComponent<Block>();
         }
+    }
+
+    static void MovingBlocks()
+    {
+        GameObject primary = Obj("Moving Block", null, typeof(Rigidbody2D)).At(0, 1, 1, 0.3f), partner = Obj("Moving Partner", null, typeof(Rigidbody2D)).At(0, -1, 1, 0.3f);
+        primary.AddComponent<MovingBlock>();
+        partner.AddComponent<MovingBlock>().startDirection = -1;
+        primary.tag = partner.tag = "Block";
+        Obj("Moving Controller", null, typeof(MovingBlockController)).GetComponent<MovingBlockController>()
+            .With("primaryBody", primary.transform, "oppositeBody", partner.transform, "moveSpeed", 2f);
+    }
+
+    static void Turning()
+    {
+        GameObject main = Obj("Rotating Block", null, typeof(Rigidbody2D), typeof(BoxCollider2D)).At(-1, 1, 1.5f, 0.3f);
+        GameObject connected = Obj("Rotating Shadow", null, typeof(SpriteRenderer)).At(-1, 1, 1.5f, 0.3f);
+        Obj("Rotator", null, typeof(RotatingBlock)).GetComponent<RotatingBlock>()
+            .With("rotateSpeed", 90f, "mainObject", main.transform, "connectedObject", connected.transform);
+        Obj("Hitting Block", null, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(HittingBlock)).At(1, 0, 1.5f, 0.3f)
+            .GetComponent<HittingBlock>().With("hitSpeed", 5f, "hitAngle", 30f, "nextHitTime", 1f);
+        Obj("Tracker", null, typeof(Rigidbody2D), typeof(TrackObject)).At(1, 2).GetComponent<TrackObject>()
+            .With("target", Obj("Tracked", null, typeof(Rigidbody2D)).At(0, 2).GetComponent<Rigidbody2D>());
+    }
+
+    static void Portals()
+    {
+        GameObject portalIn = Portal("Portal In", -1, 1, 0), portalOut = Portal("Portal Out", 1.5f, 2, 90);
+        portalIn.GetComponent<Portal>().With("portalOut", portalOut.transform);
+        portalOut.GetComponent<Portal>().With("portalOut", portalIn.transform);
+    }
+
+    static GameObject Portal(string name, float x, float y, float angle)
+    {
+        GameObject portal = Obj(name, null, typeof(BoxCollider2D)).At(x, y);
+        portal.transform.eulerAngles = new Vector3(0, 0, angle);
+        portal.GetComponent<BoxCollider2D>().isTrigger = true;
+        Audio(portal, "Portal");
+        portal.AddComponent<Portal>();
+        Obj("Point", Obj("Pivot", portal.transform).transform);
+        return portal;
+    }
+
+    /// <summary>Level 8: a free ball, breakers, a moving ball, and the level's look.</summary>
+    static void Pieces(TargetScript target)
+    {
+        target.With("resetBall", true);
+        GameObject free = Obj("Free Ball", null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D)).At(-1, 0, 0.3f, 0.3f);
+        Audio(free, "Hit");
+        free.AddComponent<BallCollisionSound>().With("freeBall", true);
+        Audio(Obj("Free Break Effect", free.transform), "Break");
+        Obj("Breaker", null, typeof(BoxCollider2D)).At(2, 0, 0.3f, 2).tag = "Breaker";
+        Obj("Moving Ball", null, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(BallMovement)).At(1, -1, 0.3f, 0.3f);
+
+        GameObject left = Obj("Left Wall", null, typeof(BoxCollider2D)).At(-2, 0, 0.3f, 10), right = Obj("Right Wall", null, typeof(BoxCollider2D)).At(2, 0, 0.3f, 10);
+        Obj("Walls", null, typeof(SideReposition)).GetComponent<SideReposition>().With("left", new[] { left.transform }, "right", new[] { right.transform });
+        Obj("Shadow", null, typeof(SpriteRenderer), typeof(ShadowColorFade));
+        Obj("FPS", null, typeof(FPSDisplay));
+        Obj("ScreenShot", null, typeof(TakeScreenShot)).GetComponent<TakeScreenShot>().With("time", 1f);
+        Label("Tip", GameObject.Find("Canvas").transform, "Push the free ball").gameObject.AddComponent<ObjFader>()
+            .With("objectType", 2, "fadeType", 1, "targetColor", new Color(1, 1, 1, 0), "fadeSpeed", 1f);
     }
 
     static void Panel(GameObject g, float height, float y)

@@ -117,6 +117,12 @@ public class ObjFader : MonoBehaviour
                 break;
 
             case FadeType.FadeIn:
+                while (txt.color.a < defColor.a - 0.1f)
+                {
+                    txt.color = Color.Lerp(targetColor, defColor, (Time.unscaledTime - beginTime) * fadeSpeed);
+                    yield return new WaitForSeconds(0.01f);
+                }
+                txt.color = defColor;
                 break;
 
             case FadeType.PingPong:
@@ -187,8 +193,6 @@ public class ObjFader : MonoBehaviour
     public void TextFadeIn()
     {
         fadeType = FadeType.FadeIn;
-        // FadeIn has no steps in TextFade, so this only changes fadeType; the started coroutine
-        // ends at once.
         StartCoroutine("TextFade");
     }
 
