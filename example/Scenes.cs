@@ -249,7 +249,13 @@ public static class Scenes
         Array.ForEach(steps, s => s.SetActive(false));
         canvas.AddComponent<TwoFingerTutorial>().With("tutos", steps, "touchObj", touch).enabled = false;
         GameObject oneFinger = UI("TutorialOneFing", canvas.transform);
-        oneFinger.SetActive(false);
+        oneFinger.SetActive(number == 1);
+        GameObject tutor1 = UI("Tutor1", oneFinger.transform), tutor2 = UI("Tutor2", oneFinger.transform);
+        Animate(tutor2, Clip("FadeAndHide", 1));
+        Animate(UI("Arrow", tutor2.transform), Clip("Lv1Arrow", 1, WrapMode.Loop)).Play();
+        tutor1.SetActive(false);
+        tutor2.SetActive(false);
+        oneFinger.AddComponent<OneFingerTutorial>().With("touchObj", touch, "tutor1", tutor1, "tutor2", tutor2);
 
         GameObject pause = UI("PauseMenu", canvas.transform, typeof(PauseSwipeUp));
         pause.GetComponent<PauseSwipeUp>().enabled = false;
@@ -264,6 +270,7 @@ public static class Scenes
         Panel(finger, 200, -100);
         var enabler = finger.AddComponent<OneFingerEnabler>().With("oneFingTutorial", oneFinger, "twoFingTutorial", tutorial.gameObject);
         finger.AddComponent<PauseMenuFingerSelection>();
+        UI("FingerMask", finger.transform, typeof(Image), typeof(FingerMaskDisabler));
         finger.GetComponent<Toggle>().onValueChanged.AddPersistentListener(enabler, "FingerChange");
 
         GameObject end = UI("End", canvas.transform);
@@ -291,9 +298,17 @@ public static class Scenes
             Required(new Vector2(-1, 0), new Vector2(1, 0));
             Obj("Old Block", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(OldBlock)).At(0, 1, 1, 0.3f).tag = "Block";
         }
+        else if (number == 2) UI("TutorialEnabler", canvas.transform, typeof(Lv21Enabler));
+        else if (number == 4) Tips(canvas.transform);
         else if (number == 5) MovingBlocks();
         else if (number == 6) Turning();
-        else if (number == 7) Portals();
+        else if (number == 7)
+        {
+            Portals();
+            GameObject highlight = UI("PauseHighlight", canvas.transform);
+            highlight.SetActive(false);
+            UI("Lv7Tip", canvas.transform, typeof(Lv7TutorialHide)).GetComponent<Lv7TutorialHide>().With("buttonHeadlight", highlight);
+        }
         else if (number == 8) Pieces(target.GetComponent<TargetScript>());
     }
 
@@ -311,6 +326,18 @@ public static class Scenes
             Animate(block, back, hit, Clip("BoxLeft", 0.3f));
             block.AddComponent<Block>();
         }
+    }
+
+    /// <summary>Level 4's tutorial hints: the pause swipe, one shown for 2 s, one hidden, the two-finger advice.</summary>
+    static void Tips(Transform canvas)
+    {
+        GameObject pauseHint = UI("PauseHint", canvas), swipeHint = UI("SwipeHint", canvas), oldHint = UI("OldHint", canvas);
+        pauseHint.SetActive(false);
+        swipeHint.SetActive(false);
+        UI("PauseTip", canvas, typeof(PauseTutorial)).GetComponent<PauseTutorial>().With("tutor", pauseHint);
+        UI("TipShower", canvas, typeof(OtherTutorialCodes)).GetComponent<OtherTutorialCodes>().With("tut", swipeHint);
+        UI("TipHider", canvas, typeof(OtherTutorialCodes)).GetComponent<OtherTutorialCodes>().With("tut", oldHint, "useForDisablingTutorial", true);
+        UI("TwoFingerTip", canvas, typeof(TwoFingerRecommend));
     }
 
     static void MovingBlocks()

@@ -10,6 +10,7 @@ public class OneFingerTutorial : MonoBehaviour
     private GameObject tutorialObj;
     private GameObject currentTutorial;
     private Animation anim;
+    private Vector2 firstSwitch;
 
     /// <summary>
     /// Without one-finger mode, hands over to the Tutorial sibling and the two-finger tutorial.
@@ -66,9 +67,6 @@ public class OneFingerTutorial : MonoBehaviour
 
             if (touchHit && touchHit.transform.CompareTag("Touch"))
             {
-                // This is reset to zero on every frame, so in the Moved case the distance is
-                // measured from the world origin, not from where the touch began.
-                Vector2 firstSwitch = Vector2.zero;
                 switch (touch[0].phase)
                 {
                     case TouchPhase.Began:
