@@ -160,6 +160,8 @@ public static class Scenes
         Button("Later", rateUs.transform, rateUs, "Later");
         UI("Stars", rate);
 
+        UI("RemoveAds", canvas, typeof(Image), typeof(Button), typeof(IAP_Buy));
+
         GameObject texts = UI("Texts", null, typeof(Canvas));
         Label("Slogan", texts.transform, "Hedefi vur").gameObject.AddComponent<Localization>()
             .With("english", "Hit the target", "spanish", "Da en el blanco", "german", "Triff das Ziel", "french", "Touche la cible");
