@@ -54,7 +54,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
         public Color backgroundColor;
 
         public static Camera main =>

@@ -63,8 +63,7 @@ namespace UnityEngine
     public class TrailRenderer : Renderer
     {
         public Gradient colorGradient = new Gradient();
-        public int clears;
-        public void Clear() => clears++;
+        public void Clear() { }
     }
 
     public struct GradientColorKey
@@ -144,7 +143,6 @@ namespace UnityEngine
     {
         public float length = 1f;
         public WrapMode wrapMode;
-        public bool legacy = true;
         internal readonly List<(Type type, string property, AnimationCurve curve)> curves = new List<(Type, string, AnimationCurve)>();
 
         /// <summary>Keys a property of a component on the animated object; "m_Enabled" is the enabled flag.</summary>

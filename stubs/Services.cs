@@ -88,10 +88,7 @@ namespace GoogleMobileAds.Api
         public void Destroy() => visible = false;
     }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message { get; set; }
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public class CustomNativeEventArgs : EventArgs { }
 }

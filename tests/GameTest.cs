@@ -61,6 +61,23 @@ public abstract class GameTest : IDisposable
         Engine.Step();
     }
 
+    protected GameObject ball;
+
+    /// <summary>Starts the game and opens a level, level 1 being build index 2.</summary>
+    protected void OpenLevel(int level, bool twoFinger = false)
+    {
+        if (twoFinger) PlayerPrefs.SetInt("FingerType", 0);
+        Play();
+        LoadLevel(level);
+    }
+
+    /// <summary>Loads a level and keeps its ball, which hides itself at the first frame.</summary>
+    protected void LoadLevel(int level)
+    {
+        Load(level + 1);
+        ball = GameObject.Find("Main Ball");
+    }
+
     protected static void Load(int buildIndex)
     {
         SceneManager.LoadScene(buildIndex);

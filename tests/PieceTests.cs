@@ -6,15 +6,6 @@ using Xunit;
 
 public class PieceTests : GameTest
 {
-    GameObject ball;
-
-    void OpenLevel(int level)
-    {
-        Play();
-        Load(level + 1);
-        ball = GameObject.Find("Main Ball");
-    }
-
     void Hit(string name, GameObject by = null) => Engine.Send(GameObject.Find(name), "OnCollisionEnter2D", new Collision2D(by ?? ball, Vector2.zero));
 
     [Fact]

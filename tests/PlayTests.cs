@@ -6,23 +6,8 @@ using Xunit;
 
 public class PlayTests : GameTest
 {
-    Rigidbody2D Ball;
+    Rigidbody2D Ball => ball.GetComponent<Rigidbody2D>();
     static GameObject Warning => GameObject.Find("Warning").transform.GetChild(0).gameObject;
-
-    void OpenLevel(int buildIndex, bool twoFinger = false)
-    {
-        if (twoFinger) PlayerPrefs.SetInt("FingerType", 0);
-        Play();
-        LoadLevel(buildIndex);
-        Engine.Run(0.3f);
-    }
-
-    /// <summary>Loads a level and keeps its ball, which hides itself at the first frame.</summary>
-    void LoadLevel(int buildIndex)
-    {
-        Load(buildIndex);
-        Ball = Find<Rigidbody2D>("Main Ball");
-    }
 
     void Target() => Engine.Send(GameObject.Find("Target"), "OnTriggerEnter2D", Ball.GetComponent<Collider2D>());
 
@@ -36,7 +21,8 @@ public class PlayTests : GameTest
     [Fact]
     public void J12_TwoFingers_AimAndDragLaunchTheBall_WarnOutside_SwapRoles_PauseOnASwipeDown()
     {
-        OpenLevel(2, twoFinger: true);
+        OpenLevel(1, twoFinger: true);
+        Engine.Run(0.3f);
         var control = Find<TouchControl>("Touch Control");
         Vector2 a = new Vector2(0.5f, -3), b = new Vector2(-0.5f, -4.5f);
         Ball.mass = 2;
@@ -68,7 +54,8 @@ public class PlayTests : GameTest
     [Fact]
     public void J13_OneFinger_DragAndReleaseLaunch_ATouchOutsideHidesTheHeldBall_ASwipeDownPauses()
     {
-        OpenLevel(2);
+        OpenLevel(1);
+        Engine.Run(0.3f);
         Vector2 a = new Vector2(0, -3), b = new Vector2(0.6f, -4.4f);
         Shot(a, b);
         Assert.Equal((a - b) * 3f, Ball.velocity);
@@ -92,7 +79,7 @@ public class PlayTests : GameTest
     public void J14_TheBallInTheTargetScoresSavesAndUnlocksButNotWhileARequiredBlockStands()
     {
         Play();
-        LoadLevel(2);
+        LoadLevel(1);
         Engine.Run(1.2f);
         Target();
         Assert.True(GameObject.Find("End").activeSelf);
@@ -101,13 +88,13 @@ public class PlayTests : GameTest
         byte[] saved = Convert.FromBase64String(PlayerPrefs.GetString("LevelStatus"));
         Assert.Equal(new byte[] { 3, 0, 255 }, saved.Take(3));
 
-        LoadLevel(2);
+        LoadLevel(1);
         Engine.Run(5f);
         Target();
         Assert.Equal(1, LevelPrefs.starsEarned);
         Assert.Equal(3, Convert.FromBase64String(PlayerPrefs.GetString("LevelStatus"))[0]);
 
-        LoadLevel(4);
+        LoadLevel(3);
         Engine.Run(0.5f);
         GameObject block = GameObject.Find("Block1");
         Target();
@@ -125,7 +112,7 @@ public class PlayTests : GameTest
     public void J21_PauseStopsTimeAndShowsThePlayTime_ContinueSwipeUpAndEscapeResume_MenuButtonsLoad()
     {
         Play();
-        LoadLevel(2);
+        LoadLevel(1);
         Engine.Run(1f);
         Click("Pause");
         Engine.Run(1f);
@@ -188,7 +175,8 @@ public class PlayTests : GameTest
     [Fact]
     public void J22_FingerChangeSwitchesToTwoFingersShowsItsTutorialAndResumes()
     {
-        OpenLevel(2);
+        OpenLevel(1);
+        Engine.Run(0.3f);
         Assert.True(Find<Toggle>("FingerSelect").isOn);
         var touch = GameObject.Find("Touch Control");
         Input.PressKey(KeyCode.Escape);

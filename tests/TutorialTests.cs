@@ -8,18 +8,11 @@ public class TutorialTests : GameTest
     static Touch Aim(TouchPhase phase) => new Touch(0, Px(0, -3), phase);
     static Touch Drag(TouchPhase phase) => new Touch(1, Px(0, -4.5f), phase);
 
-    void OpenLevel(int level, bool twoFinger = false)
-    {
-        if (twoFinger) PlayerPrefs.SetInt("FingerType", 0);
-        Play();
-        Load(level + 1);
-        Engine.Run(0.3f);
-    }
-
     [Fact]
     public void TwoFingerTutorialStepsFollowTheFingers()
     {
         OpenLevel(2, twoFinger: true);
+        Engine.Run(0.3f);
         var tutorial = Find<TwoFingerTutorial>("Canvas");
         Touch(Aim(TouchPhase.Began));
         Touch(Aim(TouchPhase.Stationary));
@@ -42,6 +35,7 @@ public class TutorialTests : GameTest
         PlayerPrefs.SetInt("FingerType", 1);
         Restart();
         OpenLevel(2);
+        Engine.Run(0.3f);
         Assert.False(Find<TwoFingerTutorial>("Canvas").enabled);
         Assert.NotNull(GameObject.Find("TutorialOneFing"));
     }
@@ -50,6 +44,7 @@ public class TutorialTests : GameTest
     public void OneFingerTutorialMovesOnAfterALongDragAndStopsTheArrowAtTheEndOfALoop()
     {
         OpenLevel(1);
+        Engine.Run(0.3f);
         GameObject tutor1 = GameObject.Find("Tutor1");
         Vector2 a = Px(1.5f, -3), near = Px(1.7f, -3.2f), far = Px(-2, -4.5f);
         Touch(new Touch(0, a, TouchPhase.Began));
@@ -73,6 +68,7 @@ public class TutorialTests : GameTest
     public void PauseTutorialKeepsTheLevelUnwinnableUntilTheSwipeDown()
     {
         OpenLevel(4);
+        Engine.Run(0.3f);
         var target = Find<TargetScript>("Target");
         Assert.Equal("Untagged", target.requiredTag);
         Touch(new Touch(0, Px(1, 1), TouchPhase.Began));
@@ -85,6 +81,7 @@ public class TutorialTests : GameTest
     public void OtherTutorialHints()
     {
         OpenLevel(4);
+        Engine.Run(0.3f);
         Assert.NotNull(GameObject.Find("SwipeHint"));
         Assert.Null(GameObject.Find("OldHint"));
         Assert.NotNull(GameObject.Find("TwoFingerTip"));
