@@ -94,7 +94,7 @@ public static class Scenes
 
     static Camera MainCamera()
     {
-        var cam = Obj("Main Camera", null, typeof(Camera)).At(0, 0);
+        var cam = Obj("Main Camera", null, typeof(Camera));
         cam.tag = "MainCamera";
         cam.transform.position = new Vector3(0, 0, -10);
         cam.GetComponent<Camera>().backgroundColor = new Color32(237, 237, 237, 255);
@@ -107,9 +107,9 @@ public static class Scenes
         side.GetComponent<MeshRenderer>().sharedMaterial = sides;
     }
 
-    static GameObject Fade(GameObject g = null)
+    static GameObject Fade()
     {
-        g = g ?? Obj("Fade", null);
+        GameObject g = Obj("Fade", null);
         g.AddComponent<LevelFade>().With("fadeOutTexture", blank, "levelFadeSpeed", 1f);
         return g;
     }
@@ -126,7 +126,7 @@ public static class Scenes
         GameObject circle = Obj("TargetCircle", null, typeof(SpriteRenderer)).At(0, 2);
         Obj("Inner", circle.transform, typeof(SpriteRenderer));
 
-        GameObject fade = Fade(new GameObject("Fade"));
+        GameObject fade = Fade();
         var menu = fade.AddComponent<Menu>();
         Transform canvas = UI("Canvas", null, typeof(Canvas)).transform;
         Text title = Label("Title", canvas, "Slingshot");
