@@ -89,7 +89,7 @@ namespace UnityEngine
             Input.keys.Clear();
         }
 
-        /// <summary>Steps frames of dt seconds until the given scaled or unscaled time has passed.</summary>
+        /// <summary>Steps frames of dt seconds for the given number of seconds of real time.</summary>
         public static void Run(float seconds, float dt = 1f / 60f)
         {
             for (float t = 0; t < seconds - 1e-4f; t += dt) Step(dt);
@@ -103,16 +103,12 @@ namespace UnityEngine
         }
 
         /// <summary>Sends OnApplicationPause to every active script, as the phone does when the game leaves or comes back.</summary>
-        public static void ApplicationPause(bool paused)
-        {
-            foreach (MonoBehaviour b in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList())
-                Call(b, "OnApplicationPause", paused);
-        }
+        public static void ApplicationPause(bool paused) => SendAll("OnApplicationPause", paused);
 
-        internal static void SendAll(string message)
+        internal static void SendAll(string message, params object[] args)
         {
             foreach (MonoBehaviour b in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList())
-                Call(b, message);
+                Call(b, message, args);
         }
 
         static List<MonoBehaviour> Live() =>
