@@ -41,14 +41,14 @@ public static class Program
             Engine.Run(1.5f);
         }
         Console.WriteLine($"Level selection: scene {SceneManager.GetActiveScene().buildIndex}");
-        foreach (Transform icon in GameObject.Find("Levels").transform.children().Where(t => t.name.EndsWith("(Clone)") || t.name == "Icon"))
-            Console.WriteLine($"  level {icon.GetChild(0).GetComponent<Text>().text}: {icon.GetChild(1).children().Count(s => s.gameObject.activeSelf)} stars, "
+        foreach (Transform icon in GameObject.Find("Levels").transform.Children().Where(t => t.name.EndsWith("(Clone)") || t.name == "Icon"))
+            Console.WriteLine($"  level {icon.GetChild(0).GetComponent<Text>().text}: {icon.GetChild(1).Children().Count(s => s.gameObject.activeSelf)} stars, "
                 + (icon.GetComponent<Button>().interactable ? "open" : "locked"));
         Application.Quit();
         Console.WriteLine("Quit");
     }
 
-    static System.Collections.Generic.IEnumerable<Transform> children(this Transform t) => Enumerable.Range(0, t.childCount).Select(t.GetChild);
+    static System.Collections.Generic.IEnumerable<Transform> Children(this Transform t) => Enumerable.Range(0, t.childCount).Select(t.GetChild);
 
     static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
