@@ -147,6 +147,8 @@ public static class Scenes
         Label("Label", info.transform, "i");
         UI("View", info.transform).SetActive(false);
         Button("Link", canvas, menu, "OpenLink", "https://example.com/more-games");
+        GameObject site = Button("Site", canvas, null, null);
+        site.GetComponent<Button>().onClick.AddPersistentListener(site.AddComponent<OpenLink>(), "OpenURL", "https://example.com");
         UI("Finger", canvas, typeof(Toggle)).GetComponent<Toggle>().onValueChanged.AddPersistentListener(menu, "OneFingerEnable");
 
         var fingers = UI("FingerSelection", canvas, typeof(FingerSelection)).GetComponent<FingerSelection>();
@@ -177,6 +179,7 @@ public static class Scenes
         Sides();
         Transform canvas = UI("Canvas", null, typeof(Canvas)).transform;
         GameObject scroll = UI("Scroll", canvas, typeof(ScrollRect));
+        ((RectTransform)scroll.transform).sizeDelta = new Vector2(0, 300);
         GameObject levels = UI("Levels", scroll.transform);
         scroll.GetComponent<ScrollRect>().content = (RectTransform)levels.transform;
         var selection = levels.AddComponent<LevelSelectionScript>();
@@ -216,7 +219,7 @@ public static class Scenes
     {
         new GameObject("Managers", typeof(LevelPrefs), typeof(ThemeSwitch), typeof(AdManager), typeof(AdEnabler));
         MainCamera().gameObject.AddComponent<CameraShake>();
-        Fade();
+        GameObject fade = Fade();
         Sides();
 
         GameObject touch = Obj("Touch Control", null, typeof(SpriteRenderer), typeof(LineRenderer)).At(0, -3.5f);
@@ -300,6 +303,7 @@ public static class Scenes
             Required(new Vector2(-1, 0), new Vector2(1, 0));
             Obj("Old Block", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(OldBlock)).At(0, 1, 1, 0.3f).tag = "Block";
         }
+        else if (number == 1) Button("Back", canvas.transform, fade.GetComponent<LevelFade>(), "Back");
         else if (number == 2) UI("TutorialEnabler", canvas.transform, typeof(Lv21Enabler));
         else if (number == 4) Tips(canvas.transform);
         else if (number == 5) MovingBlocks();

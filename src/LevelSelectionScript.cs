@@ -88,6 +88,7 @@ public class LevelSelectionScript : MonoBehaviour {
 				levelIconObject.GetComponent<Button>().interactable = false;
 				break;
 			case 0:
+				lockPoint = levelIconObject.transform.localPosition.y;
 				break;
 			case 1:
 				ins.GetChild(1).GetChild(1).gameObject.SetActive(true);

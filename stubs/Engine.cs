@@ -52,7 +52,7 @@ namespace UnityEngine
             Analytics.Analytics.events.Clear();
         }
 
-        /// <summary>Runs one frame of dt seconds: Start, Update, Invokes, coroutines, animations, OnGUI, then Destroy and scene load.</summary>
+        /// <summary>Runs one frame of dt seconds: Start, Update, Invokes, coroutines, animations, scroll views, OnGUI, then Destroy and scene load.</summary>
         public static void Step(float dt = 1f / 60f)
         {
             Time.Advance(dt);
@@ -76,6 +76,8 @@ namespace UnityEngine
             routines.RemoveAll(r => r.done);
             foreach (Animation a in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Animation>()).ToList())
                 if (a.isActiveAndEnabled) a.Advance(Time.deltaTime);
+            foreach (UI.ScrollRect s in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<UI.ScrollRect>()).ToList())
+                if (s.isActiveAndEnabled && s.content != null) s.Advance(Time.unscaledDeltaTime);
             GUI.labels.Clear();
             foreach (MonoBehaviour b in Live())
                 if (b.live) Call(b, "OnGUI");

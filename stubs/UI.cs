@@ -138,5 +138,18 @@ namespace UnityEngine.UI
         public RectTransform content;
         public Vector2 velocity;
         public void StopMovement() => velocity = Vector2.zero;
+
+        /// <summary>Moves the content by the velocity, slowing it, within the content's bounds (y 0 at the top), and reports the normalized position when it moved.</summary>
+        internal void Advance(float dt)
+        {
+            velocity *= (float)Math.Pow(0.135, dt);
+            if (velocity.magnitude < 1) velocity = Vector2.zero;
+            float range = Math.Max(0, content.sizeDelta.y - ((RectTransform)transform).sizeDelta.y);
+            Vector3 from = content.localPosition;
+            float y = Mathf.Clamp(from.y + velocity.y * dt, 0, range);
+            if (y == from.y) return;
+            content.localPosition = new Vector3(from.x, y, from.z);
+            onValueChanged.Invoke(new Vector2(0, range > 0 ? 1 - y / range : 1));
+        }
     }
 }

@@ -43,20 +43,33 @@ public class LevelSelectionTests : GameTest
     }
 
     [Fact]
-    public void J10_ScrollSetsTheClickableTabsAndTheTwoBallTabFlingsTheList()
+    public void J9_ANewPlayersListOpensAtLevelOnesRow()
+    {
+        Play();
+        Load(1);
+        Assert.Equal(-Icon(1).localPosition.y - 260, GameObject.Find("Levels").transform.localPosition.y);
+    }
+
+    static bool[] Clickable => new[] { "Tab1", "Tab2", "Tab3" }.Select(t => Find<Button>(t).interactable).ToArray();
+
+    [Fact]
+    public void J10_EachTabFlingsTheListToItsPartAndTheTabsFollow()
     {
         OpenLevelSelection(0);
-        var scroll = Find<ScrollRect>("Scroll");
-        scroll.onValueChanged.Invoke(new Vector2(0, 1));
-        Assert.Equal(new[] { false, true, true }, new[] { "Tab1", "Tab2", "Tab3" }.Select(t => Find<Button>(t).interactable));
-        scroll.onValueChanged.Invoke(new Vector2(0, 0.5f));
-        Assert.Equal(new[] { true, false, true }, new[] { "Tab1", "Tab2", "Tab3" }.Select(t => Find<Button>(t).interactable));
-        scroll.onValueChanged.Invoke(new Vector2(0, 0));
-        Assert.Equal(new[] { true, true, false }, new[] { "Tab1", "Tab2", "Tab3" }.Select(t => Find<Button>(t).interactable));
-
+        Transform content = Find<ScrollRect>("Scroll").content;
         Click("Tab2");
-        float midPoint = -LevelSelectionScript.twoBallStartPoint - 70f;
-        Assert.Equal(midPoint, scroll.content.localPosition.y + scroll.velocity.y / 2.1f, 3);
+        Engine.Run(3);
+        Assert.Equal(-LevelSelectionScript.twoBallStartPoint - 70f, content.localPosition.y);
+        Assert.Equal(new[] { true, false, true }, Clickable);
+
+        Click("Tab3");
+        Engine.Run(3);
+        Assert.Equal(new[] { true, true, false }, Clickable);
+
+        Click("Tab1");
+        Engine.Run(3);
+        Assert.Equal(0, content.localPosition.y);
+        Assert.Equal(new[] { false, true, true }, Clickable);
     }
 
     [Theory]

@@ -160,6 +160,8 @@ public class MenuButtonTests : GameTest
         Play();
         Click("Link");
         Assert.Equal("https://example.com/more-games", Application.openedURLs.Last());
+        Click("Site");
+        Assert.Equal("https://example.com", Application.openedURLs.Last());
         Transform panel = GameObject.Find("RatePanel").transform;
         Click("Rate");
         Assert.StartsWith("market://details", Application.openedURLs.Last());
@@ -167,16 +169,14 @@ public class MenuButtonTests : GameTest
         Assert.Same(panel, GameObject.Find("Stars").transform.parent);
 
         Load(1);
-        Find<OpenLink>("Back").OpenURL("https://example.com/page");
-        Assert.Equal("https://example.com/page", Application.openedURLs.Last());
         Click("Back");
         Engine.Run(1.5f);
         Assert.Equal(0, Scene);
 
-        Load(3);
-        Find<LevelFade>("Fade").Back();
+        Load(2);
+        Click("Back");
         Engine.Run(1.5f);
-        Assert.Equal(2, Scene);
+        Assert.Equal(1, Scene);
     }
 
     [Fact]
