@@ -273,7 +273,11 @@ public static class Scenes
 
         GameObject finger = UI("FingerSelect", canvas.transform, typeof(Toggle));
         Panel(finger, 200, -100);
-        var enabler = finger.AddComponent<OneFingerEnabler>().With("oneFingTutorial", oneFinger, "twoFingTutorial", tutorial.gameObject);
+        GameObject switchTutorial = UI("TwoFingerSwitch", canvas.transform);
+        Transform switchSteps = UI("Steps", switchTutorial.transform).transform;
+        switchTutorial.AddComponent<TwoFingerTutorial>().With("tutos", Enumerable.Range(1, 4).Select(i => UI("Step" + i, switchSteps)).ToArray(), "touchObj", touch, "switchable", false);
+        switchTutorial.SetActive(false);
+        var enabler = finger.AddComponent<OneFingerEnabler>().With("oneFingTutorial", oneFinger, "twoFingTutorial", switchTutorial);
         finger.AddComponent<PauseMenuFingerSelection>();
         UI("FingerMask", finger.transform, typeof(Image), typeof(FingerMaskDisabler));
         finger.GetComponent<Toggle>().onValueChanged.AddPersistentListener(enabler, "FingerChange");

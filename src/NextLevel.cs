@@ -54,7 +54,10 @@ public class NextLevel : MonoBehaviour
     {
         // Adds the time just spent paused, so the readout (timeSinceLevelLoad minus this total)
         // counts only play time.
-        menuElapsedTime += (Time.timeSinceLevelLoad - beginTime);
+        if (gamePaused)
+        {
+            menuElapsedTime += (Time.timeSinceLevelLoad - beginTime);
+        }
         // Time scale goes back to 1 before the slide-out starts; OnApplicationPause set it to 0
         // while the menu was open.
         Time.timeScale = 1;

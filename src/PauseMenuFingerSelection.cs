@@ -4,8 +4,8 @@ using UnityEngine.UI;
 public class PauseMenuFingerSelection : MonoBehaviour {
     private void Start () {
 
-        // Only turns the toggle on; when the mode is off, the toggle keeps its default state.
-        if (LevelPrefs.OneFingerEnabled)
+        // Only turns the toggle on, for two-finger mode; in one-finger mode, the toggle keeps its default state.
+        if (!LevelPrefs.OneFingerEnabled)
         {
             GetComponent<Toggle>().isOn = true;
         }

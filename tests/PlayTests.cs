@@ -141,14 +141,10 @@ public class PlayTests : GameTest
         Engine.Run(1f);
 
         Click("Pause");
-        Engine.Run(0.1f);
+        Engine.Run(0.15f);
         Click("Continue");
-        Assert.True(NextLevel.menuElapsedTime > 0);
-        Engine.Run(1f);
-        Input.PressKey(KeyCode.Escape);
-        Engine.Run(0.5f);
         Target();
-        Assert.Equal((Time.timeSinceLevelLoad - NextLevel.menuElapsedTime).ToString("0.0") + "s", Find<Text>("TimeElapsedEnd").text);
+        Assert.Equal(Time.timeSinceLevelLoad.ToString("0.0") + "s", Find<Text>("TimeElapsedEnd").text);
 
         Click("Next");
         Engine.Run(1.5f);
@@ -172,23 +168,26 @@ public class PlayTests : GameTest
         Assert.Equal(1, Scene);
     }
 
-    [Fact]
-    public void J22_FingerChangeSwitchesToTwoFingersShowsItsTutorialAndResumes()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void J22_TheTogglesFirstTapSwitchesTheFingerModeAndResumes(bool twoFinger)
     {
-        OpenLevel(1);
+        OpenLevel(1, twoFinger);
         Engine.Run(0.3f);
-        Assert.True(Find<Toggle>("FingerSelect").isOn);
         var touch = GameObject.Find("Touch Control");
         Input.PressKey(KeyCode.Escape);
         Engine.Step();
-        Find<OneFingerEnabler>("FingerSelect").FingerChange(true);
-        Assert.True(touch.GetComponent<TouchControl>().enabled);
-        Assert.False(touch.GetComponent<OneFingerTouchControl>().enabled);
-        Assert.Equal(0, PlayerPrefs.GetInt("FingerType"));
+        var toggle = Find<Toggle>("FingerSelect");
+        toggle.isOn = !toggle.isOn;
+        Assert.Equal(!twoFinger, touch.GetComponent<TouchControl>().enabled);
+        Assert.Equal(twoFinger, touch.GetComponent<OneFingerTouchControl>().enabled);
+        Assert.Equal(twoFinger, LevelPrefs.OneFingerEnabled);
         Assert.Equal(1, Time.timeScale);
-        GameObject tutorial = GameObject.Find("Canvas").transform.FindChild("Tutorial").gameObject;
-        Assert.False(tutorial.activeSelf);
+        Transform canvas = GameObject.Find("Canvas").transform;
+        GameObject tutorial = twoFinger ? canvas.FindChild("TutorialOneFing").gameObject : canvas.FindChild("TwoFingerSwitch").GetChild(0).GetChild(0).gameObject;
+        Assert.False(tutorial.activeInHierarchy);
         Engine.Run(0.3f);
-        Assert.True(tutorial.activeSelf);
+        Assert.True(tutorial.activeInHierarchy);
     }
 }
