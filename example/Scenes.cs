@@ -352,10 +352,12 @@ public static class Scenes
 
     static void MovingBlocks()
     {
-        GameObject primary = Obj("Moving Block", null, typeof(Rigidbody2D)).At(0, 1, 1, 0.3f), partner = Obj("Moving Partner", null, typeof(Rigidbody2D)).At(0, -1, 1, 0.3f);
+        GameObject primary = Obj("Moving Block", null, typeof(Rigidbody2D), typeof(BoxCollider2D)).At(0, 1, 1, 0.3f), partner = Obj("Moving Partner", null, typeof(Rigidbody2D), typeof(BoxCollider2D)).At(0, -1, 1, 0.3f);
         primary.AddComponent<MovingBlock>();
         partner.AddComponent<MovingBlock>().startDirection = -1;
         primary.tag = partner.tag = "Block";
+        Obj("Left Stop", null, typeof(BoxCollider2D)).At(-2, 0, 0.3f, 3).tag = "Block";
+        Obj("Right Stop", null, typeof(BoxCollider2D)).At(2, 0, 0.3f, 3).tag = "Block";
         Obj("Moving Controller", null, typeof(MovingBlockController)).GetComponent<MovingBlockController>()
             .With("primaryBody", primary.transform, "oppositeBody", partner.transform, "moveSpeed", 2f);
     }
@@ -390,16 +392,18 @@ public static class Scenes
         return portal;
     }
 
-    /// <summary>Level 8: a free ball, breakers, a moving ball, and the level's look.</summary>
+    /// <summary>Level 8: a free ball the target sends back while its required block stands, breakers, a moving ball, and the level's look.</summary>
     static void Pieces(TargetScript target)
     {
         target.With("resetBall", true);
+        Required(new Vector2(0, 1.5f));
         GameObject free = Obj("Free Ball", null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D)).At(-1, 0, 0.3f, 0.3f);
         Audio(free, "Hit");
         free.AddComponent<BallCollisionSound>().With("freeBall", true);
         Audio(Obj("Free Break Effect", free.transform), "Break");
         Obj("Breaker", null, typeof(BoxCollider2D)).At(2, 0, 0.3f, 2).tag = "Breaker";
         Obj("Moving Ball", null, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(BallMovement)).At(1, -1, 0.3f, 0.3f);
+        BallMovement.movementDirection = new Vector3(0.03f, 0.02f, 0);
 
         GameObject left = Obj("Left Wall", null, typeof(BoxCollider2D)).At(-2, 0, 0.3f, 10), right = Obj("Right Wall", null, typeof(BoxCollider2D)).At(2, 0, 0.3f, 10);
         Obj("Walls", null, typeof(SideReposition)).GetComponent<SideReposition>().With("left", new[] { left.transform }, "right", new[] { right.transform });
@@ -407,7 +411,7 @@ public static class Scenes
         Obj("FPS", null, typeof(FPSDisplay));
         Obj("ScreenShot", null, typeof(TakeScreenShot)).GetComponent<TakeScreenShot>().With("time", 1f);
         Label("Tip", GameObject.Find("Canvas").transform, "Push the free ball").gameObject.AddComponent<ObjFader>()
-            .With("objectType", 2, "fadeType", 1, "targetColor", new Color(1, 1, 1, 0), "fadeSpeed", 1f);
+            .With("objectType", 2, "fadeType", 0, "targetColor", new Color(1, 1, 1, 0), "fadeSpeed", 1f);
     }
 
     static void Panel(GameObject g, float height, float y)

@@ -64,16 +64,18 @@ public class PieceTests : GameTest
     }
 
     [Fact]
-    public void J17_AMovingBlockSlidesReversesOnABlockAndItsPartnerMirrorsIt()
+    public void J17_AMovingBlockSlidesReversesOnTheBlockAtItsTrackEndAndItsPartnerMirrorsIt()
     {
         OpenLevel(5);
-        Transform primary = GameObject.Find("Moving Block").transform, partner = GameObject.Find("Moving Partner").transform;
+        Transform primary = GameObject.Find("Moving Block").transform, partner = GameObject.Find("Moving Partner").transform, stop = GameObject.Find("Left Stop").transform;
         Engine.Step();
         float x = primary.position.x;
         Engine.Step();
         Assert.Equal(x - 2f / 60, primary.position.x, 4);
         Assert.Equal(-primary.position.x, partner.position.x, 4);
-        Hit("Moving Block", GameObject.Find("Moving Partner"));
+        while (primary.position.x - primary.localScale.x / 2 > stop.position.x + stop.localScale.x / 2) Engine.Step();
+        Assert.True(primary.GetComponent<Collider2D>().enabled);
+        Hit("Moving Block", stop.gameObject);
         x = primary.position.x;
         Engine.Step();
         Assert.Equal(x + 2f / 60, primary.position.x, 4);
@@ -132,7 +134,7 @@ public class PieceTests : GameTest
     }
 
     [Fact]
-    public void J20_BreakersBreakTheBall_AStoppedFreeBallGoesBack_BallMovementReflects()
+    public void J20_BreakersBreakTheBall_AStoppedFreeBallGoesBack_TheMovingBallMovesAndReflects()
     {
         OpenLevel(8);
         Engine.Run(0.3f);
@@ -158,12 +160,16 @@ public class PieceTests : GameTest
         Engine.Run(0.2f);
         Assert.Equal(new Vector2(-1, 0), free.position);
 
-        BallMovement.movementDirection = new Vector3(0.1f, 0, 0);
-        Engine.Send(GameObject.Find("Moving Ball"), "OnCollisionEnter2D", new Collision2D(GameObject.Find("Breaker"), Vector2.left));
-        Assert.Equal(new Vector3(-0.1f, 0, 0), BallMovement.movementDirection);
-        Vector3 at = GameObject.Find("Moving Ball").transform.position;
+        Transform moving = GameObject.Find("Moving Ball").transform;
+        Vector3 direction = BallMovement.movementDirection, at = moving.position;
         Engine.Step();
-        Assert.Equal(at + new Vector3(-0.1f, 0, 0), GameObject.Find("Moving Ball").transform.position);
+        Assert.NotEqual(Vector3.zero, direction);
+        Assert.Equal(at + direction, moving.position);
+        Engine.Send(moving.gameObject, "OnCollisionEnter2D", new Collision2D(GameObject.Find("Breaker"), Vector2.left));
+        Assert.Equal(new Vector3(-direction.x, direction.y, 0), BallMovement.movementDirection);
+        at = moving.position;
+        Engine.Step();
+        Assert.Equal(at + BallMovement.movementDirection, moving.position);
     }
 
     [Fact]
@@ -187,8 +193,6 @@ public class PieceTests : GameTest
         Assert.InRange(lowest, 0, ThemeSwitch.BlockShadowColorOffset);
 
         var tip = Find<ObjFader>("Tip");
-        tip.TextFadeOut();
-        Engine.Run(1.1f);
         Assert.Equal(0f, tip.GetComponent<Text>().color.a);
         tip.TextFadeIn();
         Engine.Run(1.1f);

@@ -76,7 +76,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void J14_TheBallInTheTargetScoresSavesAndUnlocksButNotWhileARequiredBlockStands()
+    public void J14_TheBallInTheTargetScoresSavesAndUnlocksButNotWhileARequiredBlockStands_ThatSendsTheFreeBallBack()
     {
         Play();
         LoadLevel(1);
@@ -106,6 +106,15 @@ public class PlayTests : GameTest
         Assert.False(block.GetComponent<Collider2D>().enabled);
         Target();
         Assert.NotNull(GameObject.Find("End"));
+
+        LoadLevel(8);
+        Engine.Run(0.3f);
+        var free = Find<Rigidbody2D>("Free Ball");
+        Engine.Send(free.gameObject, "OnCollisionEnter2D", new Collision2D(Ball.gameObject, new Vector2(0, 1)));
+        free.position = new Vector2(1, 1);
+        Target();
+        Assert.Null(GameObject.Find("End"));
+        Assert.Equal(new Vector2(-1, 0), free.position);
     }
 
     [Fact]
