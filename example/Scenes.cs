@@ -256,8 +256,10 @@ public static class Scenes
         GameObject oneFinger = UI("TutorialOneFing", canvas.transform);
         oneFinger.SetActive(number == 1);
         GameObject tutor1 = UI("Tutor1", oneFinger.transform), tutor2 = UI("Tutor2", oneFinger.transform);
-        Animate(tutor2, Clip("FadeAndHide", 1));
-        Animate(UI("Arrow", tutor2.transform), Clip("Lv1Arrow", 1, WrapMode.Loop)).Play();
+        AnimationClip fadeAndHide = Clip("FadeAndHide", 6);
+        fadeAndHide.SetCurve("", typeof(GameObject), "m_IsActive", new AnimationCurve(new Keyframe(0, 1), new Keyframe(6, 0)));
+        Animate(tutor2, fadeAndHide);
+        Animate(UI("Arrow", tutor2.transform), Clip("Lv1Arrow", 1, WrapMode.Loop));
         tutor1.SetActive(false);
         tutor2.SetActive(false);
         oneFinger.AddComponent<OneFingerTutorial>().With("touchObj", touch, "tutor1", tutor1, "tutor2", tutor2);
@@ -296,7 +298,7 @@ public static class Scenes
         foreach (string star in new[] { "StarMid", "StarLft", "StarRgt" })
         {
             GameObject s = UI(star, canvas.transform, typeof(Image));
-            Animate(s, Clip("StarPop", 0.5f));
+            Animate(s, Clip("StarPop", 0.5f)).playAutomatically = false;
             Audio(s, "Star");
         }
         Button("Pause", canvas.transform, next, "Pause");
@@ -333,7 +335,7 @@ public static class Scenes
             AnimationClip hit = Clip("BoxHit", 0.3f), back = Clip("BoxHitReverse", 0.3f);
             hit.SetCurve("", typeof(Block), "m_Enabled", new AnimationCurve(new Keyframe(0, 1), new Keyframe(0.3f, 0)));
             back.SetCurve("", typeof(SpriteRenderer), "m_Enabled", new AnimationCurve(new Keyframe(0, 1)));
-            Animate(block, back, hit, Clip("BoxLeft", 0.3f));
+            Animate(block, back, hit, Clip("BoxLeft", 0.3f)).playAutomatically = false;
             block.AddComponent<Block>();
         }
     }
@@ -433,6 +435,10 @@ public static class Scenes
         Fade();
         Text tap = Label("Tap", UI("Canvas", null, typeof(Canvas)).transform, "Tap to continue");
         tap.enabled = false;
-        Obj("TutorialScene", null, typeof(TutorialScene)).GetComponent<TutorialScene>().With("tap", tap);
+        GameObject scene = Obj("TutorialScene", null);
+        scene.AddComponent<TutorialScene>().With("tap", tap);
+        AnimationClip intro = Clip("Intro", 2);
+        intro.AddEvent(new AnimationEvent { time = 2, functionName = "MakeReady" });
+        Animate(scene, intro);
     }
 }

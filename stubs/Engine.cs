@@ -155,6 +155,7 @@ namespace UnityEngine
             if (should == b.live) return;
             b.live = should;
             if (b is MonoBehaviour) Call(b, should ? "OnEnable" : "OnDisable");
+            else if (should && b is Animation a && a.playAutomatically) a.Play();
         }
 
         /// <summary>Brings the scripts of an object and its children in line with its active state.</summary>

@@ -144,9 +144,19 @@ namespace UnityEngine
         public float length = 1f;
         public WrapMode wrapMode;
         internal readonly List<(Type type, string property, AnimationCurve curve)> curves = new List<(Type, string, AnimationCurve)>();
+        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
 
-        /// <summary>Keys a property of a component on the animated object; "m_Enabled" is the enabled flag.</summary>
+        /// <summary>Keys a property of a component on the animated object; "m_Enabled" is the enabled flag, "m_IsActive" the object's active flag.</summary>
         public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) => curves.Add((type, propertyName, curve));
+
+        public void AddEvent(AnimationEvent evt) => events.Add(evt);
+    }
+
+    /// <summary>Calls functionName on the animated object's scripts when the playing clip passes time.</summary>
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName;
     }
 
     public class AnimationState
@@ -162,6 +172,7 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public AnimationClip clip;
+        public bool playAutomatically = true;
         readonly List<AnimationState> states = new List<AnimationState>();
 
         public AnimationState this[string name] => states.FirstOrDefault(s => s.name == name);
@@ -196,13 +207,18 @@ namespace UnityEngine
         {
             foreach (AnimationState s in states.Where(s => s.enabled).ToList())
             {
+                float from = s.time;
                 s.time += dt * s.speed;
                 bool end = s.wrapMode != WrapMode.Loop && s.time >= s.length;
                 float at = end ? s.length : s.wrapMode == WrapMode.Loop ? s.time % s.length : s.time;
                 foreach (var c in s.clip.curves.Where(c => c.property == "m_Enabled"))
                     if (gameObject.GetComponents<Behaviour>().FirstOrDefault(c.type.IsInstanceOfType) is Behaviour b)
                         b.enabled = c.curve.Evaluate(at) > 0.5f;
+                foreach (AnimationEvent e in s.clip.events.Where(e => e.time > from && e.time <= Math.Min(s.time, s.length)))
+                    foreach (MonoBehaviour b in gameObject.GetComponents<MonoBehaviour>()) Engine.Call(b, e.functionName);
                 if (end) s.enabled = false;
+                foreach (var c in s.clip.curves.Where(c => c.property == "m_IsActive"))
+                    gameObject.SetActive(c.curve.Evaluate(at) > 0.5f);
             }
         }
     }

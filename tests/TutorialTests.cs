@@ -41,7 +41,7 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
-    public void OneFingerTutorialMovesOnAfterALongDragAndStopsTheArrowAtTheEndOfALoop()
+    public void OneFingerTutorialMovesOnAfterALongDragStopsTheArrowAtTheEndOfALoopAndHidesItsHint()
     {
         OpenLevel(1);
         Engine.Run(0.3f);
@@ -62,6 +62,9 @@ public class TutorialTests : GameTest
         for (int i = 0; i < 200 && arrow.isPlaying; i++, Engine.Step()) last = arrow["Lv1Arrow"].time;
         Assert.False(arrow.isPlaying);
         Assert.True(last - (int)last >= 0.95f);
+        Assert.True(tutor2.activeSelf);
+        Engine.Run(2f);
+        Assert.False(tutor2.activeSelf);
     }
 
     [Fact]
@@ -115,14 +118,15 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
-    public void TutorialSceneTakesATouchOnlyAfterMakeReadyAndWrapsToTheMenu()
+    public void TutorialSceneTakesATouchOnlyOnceItsClipHasEndedAndWrapsToTheMenu()
     {
         Play();
         Load(14);
         Touch(new Touch(0, Px(0, 0), TouchPhase.Began));
         Engine.Run(1.5f);
         Assert.Equal(14, Scene);
-        Find<TutorialScene>("TutorialScene").MakeReady();
+        Assert.False(Find<Text>("Tap").enabled);
+        Engine.Run(0.5f);
         Assert.True(Find<Text>("Tap").enabled);
         Touch(new Touch(0, Px(0, 0), TouchPhase.Began));
         Engine.Run(1.5f);
