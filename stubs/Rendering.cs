@@ -211,14 +211,13 @@ namespace UnityEngine
                 s.time += dt * s.speed;
                 bool end = s.wrapMode != WrapMode.Loop && s.time >= s.length;
                 float at = end ? s.length : s.wrapMode == WrapMode.Loop ? s.time % s.length : s.time;
-                foreach (var c in s.clip.curves.Where(c => c.property == "m_Enabled"))
-                    if (gameObject.GetComponents<Behaviour>().FirstOrDefault(c.type.IsInstanceOfType) is Behaviour b)
-                        b.enabled = c.curve.Evaluate(at) > 0.5f;
                 foreach (AnimationEvent e in s.clip.events.Where(e => e.time > from && e.time <= Math.Min(s.time, s.length)))
                     foreach (MonoBehaviour b in gameObject.GetComponents<MonoBehaviour>()) Engine.Call(b, e.functionName);
                 if (end) s.enabled = false;
-                foreach (var c in s.clip.curves.Where(c => c.property == "m_IsActive"))
-                    gameObject.SetActive(c.curve.Evaluate(at) > 0.5f);
+                foreach (var c in s.clip.curves)
+                    if (c.property == "m_IsActive") gameObject.SetActive(c.curve.Evaluate(at) > 0.5f);
+                    else if (c.property == "m_Enabled" && gameObject.GetComponents<Behaviour>().FirstOrDefault(c.type.IsInstanceOfType) is Behaviour b)
+                        b.enabled = c.curve.Evaluate(at) > 0.5f;
             }
         }
     }
