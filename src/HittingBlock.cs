@@ -45,17 +45,17 @@ public class HittingBlock : MonoBehaviour {
         // If it can not reach its default position in time revert back manually.
         if(revertAngle) {
             // Return to default rotation
-            rb.MoveRotation(Mathf.Lerp(tf.eulerAngles.z, defaultAngle, 10 / nextHitTime * Time.deltaTime));
+            rb.MoveRotation(Mathf.LerpAngle(tf.eulerAngles.z, defaultAngle, 10 / nextHitTime * Time.deltaTime));
 
             // If it reaches near enough to its default angle, fix it.
-            if(Mathf.Abs(tf.eulerAngles.z - defaultAngle) < 0.2f) {
+            if(Mathf.Abs(Mathf.DeltaAngle(tf.eulerAngles.z, defaultAngle)) < 0.2f) {
                 rb.MoveRotation(defaultAngle);
                 revertAngle = false;
             }
         } else if(ready) {
             ready = false;
             rb.AddTorque(hitSpeed, ForceMode2D.Impulse);
-        } else if(((Mathf.Abs(tf.eulerAngles.z - defaultAngle) + 360) % 360) > hitAngle) {
+        } else if(Mathf.Abs(Mathf.DeltaAngle(defaultAngle, tf.eulerAngles.z)) > hitAngle) {
 
             // Stop the object.
             rb.angularVelocity = 0;

@@ -99,11 +99,18 @@ public class PieceTests : GameTest
         var hitting = Find<Rigidbody2D>("Hitting Block");
         Engine.Run(1f);
         Assert.Equal(50f, hitting.angularVelocity);
+        hitting.rotation = 350;
+        Engine.Step();
+        Assert.Equal(50f, hitting.angularVelocity);
         hitting.rotation = 40;
         Engine.Step();
         Assert.Equal(0f, hitting.angularVelocity);
         Engine.Run(0.5f);
         Assert.Equal(0f, hitting.rotation);
+        hitting.rotation = 320;
+        Engine.Step();
+        Engine.Step();
+        Assert.InRange(hitting.rotation, 321f, 359f);
 
         var tracked = Find<Rigidbody2D>("Tracked");
         tracked.position = new Vector2(-1, 3);
