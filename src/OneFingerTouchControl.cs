@@ -136,9 +136,8 @@ public class OneFingerTouchControl : MonoBehaviour
             if (touch[i].fingerId == 0)
             {
                 Vector2 touchPosition = Camera.main.ScreenToWorldPoint(touch[i].position);
-                // The direction equals the point itself, so this acts as a point probe for what
-                // lies under the finger.
-                touchHit = Physics2D.Raycast(touchPosition, touchPosition);
+                // With no direction, this acts as a point probe for what lies under the finger.
+                touchHit = Physics2D.Raycast(touchPosition, Vector2.zero);
                 switch (touch[i].phase)
                 {
                     case TouchPhase.Began:

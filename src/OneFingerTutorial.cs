@@ -63,7 +63,7 @@ public class OneFingerTutorial : MonoBehaviour
         if (touch.Length == 1 && touch[0].fingerId == 0)
         {
             Vector2 touchPosition = Camera.main.ScreenToWorldPoint(touch[0].position);
-            RaycastHit2D touchHit = Physics2D.Raycast(touchPosition, touchPosition);
+            RaycastHit2D touchHit = Physics2D.Raycast(touchPosition, Vector2.zero);
 
             if (touchHit && touchHit.transform.CompareTag("Touch"))
             {

@@ -41,7 +41,7 @@ public class PauseTutorial : MonoBehaviour {
             if (touch[i].fingerId == 0)
             {
                 Vector2 touchPosition = Camera.main.ScreenToWorldPoint(touch[i].position);
-                RaycastHit2D touchHit = Physics2D.Raycast(touchPosition, touchPosition);
+                RaycastHit2D touchHit = Physics2D.Raycast(touchPosition, Vector2.zero);
 
                 // The swipe has to start outside the Touch area, as in the real pause gesture.
                 if (touchHit && !touchHit.transform.CompareTag("Touch"))

@@ -171,9 +171,9 @@ public class TouchControl : MonoBehaviour
             if (touch[i].fingerId == targetFinger)
             {
                 Vector2 touchPos = Camera.main.ScreenToWorldPoint(touch[i].position);
-                // A ray that starts inside a collider reports that collider. This therefore works
-                // as a hit test for the "Touch" area under the finger.
-                touchHit = Physics2D.Raycast(touchPos, touchPos);
+                // A ray with no direction reports only a collider it starts inside. This therefore
+                // works as a hit test for the "Touch" area under the finger.
+                touchHit = Physics2D.Raycast(touchPos, Vector2.zero);
                 if (touchHit && touchHit.transform.CompareTag("Touch"))
                 {
                     switch (touch[i].phase)

@@ -83,7 +83,7 @@ public class TwoFingerTutorial : MonoBehaviour
             if (touch[i].fingerId == 0)
             {
                 Vector2 touchPos = Camera.main.ScreenToWorldPoint(touch[i].position);
-                RaycastHit2D touchHit = Physics2D.Raycast(touchPos, touchPos);
+                RaycastHit2D touchHit = Physics2D.Raycast(touchPos, Vector2.zero);
                 if (touchHit && touchHit.transform.CompareTag("Touch"))
                 {
                     switch (touch[i].phase)
