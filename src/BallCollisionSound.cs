@@ -132,7 +132,11 @@ public class BallCollisionSound : MonoBehaviour {
         if (!restored) {
             gameObject.SetActive (false);
             rb.velocity = Vector2.zero;
-            tc.MakeSapanGreatAgain ();
+            if(LevelPrefs.OneFingerEnabled && oftc != null ) {
+                oftc.MakeSapanGreatAgain();
+            } else {
+                tc.MakeSapanGreatAgain();
+            }
             transform.position = beginPosition;
             gameObject.SetActive (true);
             restored = true;
