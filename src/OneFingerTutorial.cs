@@ -92,9 +92,12 @@ public class OneFingerTutorial : MonoBehaviour
                         break;
                     case TouchPhase.Ended:
 
+                        // A lift ends the tutorial only once tutor2 is shown.
+                        if (currentTutorial != tutor2)
+                            break;
                         enabled = false;
 
-                        // Assumes tutor2 is set; this speeds its fade to three times normal.
+                        // This speeds tutor2's fade to three times normal.
                         Animation a = tutor2.GetComponent<Animation>();
                         a["FadeAndHide"].speed = 3;
                         Invoke("Finish", .75f);

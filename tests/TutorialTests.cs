@@ -48,6 +48,10 @@ public class TutorialTests : GameTest
         GameObject tutor1 = GameObject.Find("Tutor1");
         Vector2 a = Px(1.5f, -3), near = Px(1.7f, -3.2f), far = Px(-2, -4.5f);
         Touch(new Touch(0, a, TouchPhase.Began));
+        Touch(new Touch(0, a, TouchPhase.Ended));
+        Assert.True(tutor1.activeSelf);
+        Assert.True(Find<OneFingerTutorial>("TutorialOneFing").enabled);
+        Touch(new Touch(0, a, TouchPhase.Began));
         Touch(new Touch(0, near, TouchPhase.Moved));
         Assert.True(tutor1.activeSelf);
         Touch(new Touch(0, far, TouchPhase.Moved));
