@@ -405,7 +405,7 @@ public static class Scenes
         Audio(Obj("Free Break Effect", free.transform), "Break");
         Obj("Breaker", null, typeof(BoxCollider2D)).At(2, 0, 0.3f, 2).tag = "Breaker";
         Obj("Moving Ball", null, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(BallMovement)).At(1, -1, 0.3f, 0.3f);
-        BallMovement.movementDirection = new Vector3(0.03f, 0.02f, 0);
+        BallMovement.movementDirection = new Vector3(1.8f, 1.2f, 0);
 
         GameObject left = Obj("Left Wall", null, typeof(BoxCollider2D)).At(-2, 0, 0.3f, 10), right = Obj("Right Wall", null, typeof(BoxCollider2D)).At(2, 0, 0.3f, 10);
         Obj("Walls", null, typeof(SideReposition)).GetComponent<SideReposition>().With("left", new[] { left.transform }, "right", new[] { right.transform });

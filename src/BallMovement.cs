@@ -13,10 +13,10 @@ public class BallMovement : MonoBehaviour {
 	}
 
 	void Update () {
-        // Moves by the shared movementDirection each frame, but only while the body is not
+        // Moves by the shared movementDirection each second, but only while the body is not
         // kinematic.
         if (!rb.isKinematic)
-			rb.MovePosition(tf.position + movementDirection);
+			rb.MovePosition(tf.position + movementDirection * Time.deltaTime);
     }
 
     void OnCollisionEnter2D (Collision2D coll) {

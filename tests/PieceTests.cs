@@ -171,12 +171,12 @@ public class PieceTests : GameTest
         Vector3 direction = BallMovement.movementDirection, at = moving.position;
         Engine.Step();
         Assert.NotEqual(Vector3.zero, direction);
-        Assert.Equal(at + direction, moving.position);
+        Assert.Equal(at + direction / 60, moving.position);
         Engine.Send(moving.gameObject, "OnCollisionEnter2D", new Collision2D(GameObject.Find("Breaker"), Vector2.left));
         Assert.Equal(new Vector3(-direction.x, direction.y, 0), BallMovement.movementDirection);
         at = moving.position;
-        Engine.Step();
-        Assert.Equal(at + BallMovement.movementDirection, moving.position);
+        Engine.Step(1 / 30f);
+        Assert.Equal(at + BallMovement.movementDirection / 30, moving.position);
     }
 
     [Fact]
