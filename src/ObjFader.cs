@@ -187,12 +187,14 @@ public class ObjFader : MonoBehaviour
     public void TextFadeOut()
     {
         fadeType = FadeType.FadeOut;
+        StopCoroutine("TextFade");
         StartCoroutine("TextFade");
     }
 
     public void TextFadeIn()
     {
         fadeType = FadeType.FadeIn;
+        StopCoroutine("TextFade");
         StartCoroutine("TextFade");
     }
 

@@ -202,6 +202,16 @@ public class PieceTests : GameTest
         var tip = Find<ObjFader>("Tip");
         Assert.Equal(0f, tip.GetComponent<Text>().color.a);
         tip.TextFadeIn();
+        Engine.Step();
+        tip.TextFadeOut();
+        Engine.Run(1.1f);
+        Assert.Equal(0f, tip.GetComponent<Text>().color.a);
+        tip.TextFadeIn();
+        Engine.Run(1.1f);
+        Assert.Equal(Color.white, tip.GetComponent<Text>().color);
+        tip.TextFadeOut();
+        Engine.Step();
+        tip.TextFadeIn();
         Engine.Run(1.1f);
         Assert.Equal(Color.white, tip.GetComponent<Text>().color);
 
