@@ -18,6 +18,11 @@ public class LevelFade : MonoBehaviour {
 		SceneManager.sceneLoaded += LevelLoadCompleted;
 	}
 
+	private void OnDestroy()
+	{
+		SceneManager.sceneLoaded -= LevelLoadCompleted;
+	}
+
 	private void OnGUI()
 	{
 		alpha += fadeDir * levelFadeSpeed * Time.deltaTime;
@@ -30,7 +35,7 @@ public class LevelFade : MonoBehaviour {
 	public float BeginLevelFade(int direction)
 	{
 		fadeDir = direction;
-		return levelFadeSpeed;
+		return 1 / levelFadeSpeed;
 	}
 
 	private void LevelLoadCompleted(Scene scene, LoadSceneMode mode)

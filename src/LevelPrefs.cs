@@ -107,7 +107,7 @@ public class LevelPrefs : MonoBehaviour {
 	public static void TutorialShown()
 	{
 		Shown = true;
-		PlayerPrefs.SetInt("OneFingerCount", oneFingerCount + 1);
+		PlayerPrefs.SetInt("OneFingerCount", ++oneFingerCount);
 	}
 	
 	void Start()

@@ -21,8 +21,8 @@ public class TwoFingerTutorial : MonoBehaviour
     private bool switchable = true;
     void BeginTutorial()
     {
-        // Drops any pending NextTut or Reset from the previous attempt.
-        CancelInvoke();
+        // Drops any pending NextTut from the previous attempt; a pending Reset still runs.
+        CancelInvoke("NextTut");
         for (int i = 0; i < tutos.Length; i++)
         {
             tutos[i].SetActive(false);
@@ -89,6 +89,7 @@ public class TwoFingerTutorial : MonoBehaviour
                     switch (touch[i].phase)
                     {
                         case TouchPhase.Began:
+                            CancelInvoke("Reset");
                             secPass = false;
                             break;
                         case TouchPhase.Stationary:

@@ -208,7 +208,7 @@ namespace UnityEngine
             foreach (GameObject x in tree)
             {
                 x.destroyed = true;
-                x.components.ForEach(c => c.destroyed = true);
+                x.components.ForEach(c => { if (c.awoken && c is MonoBehaviour) Call(c, "OnDestroy"); c.destroyed = true; });
                 objects.Remove(x);
                 invokes.RemoveAll(i => i.owner.gameObject == x);
             }
