@@ -17,10 +17,10 @@ public class AdEnabler : MonoBehaviour {
 
 		LevelPrefs.bannerView.Show ();
 		// Level number as CurrentLevel shows it. Build index 9 with prevSceneCount 1 gives 8.
-		int notInLoop = (SceneManager.GetActiveScene().buildIndex - CurrentLevel.prevSceneCount);
+		int currentLevel = (SceneManager.GetActiveScene().buildIndex - CurrentLevel.prevSceneCount);
 		LevelPrefs.LevelPassed ();
 		if (LevelPrefs.ShowAd) {
-			if (notInLoop > 6) {
+			if (currentLevel > 6) {
 				if (PlayerPrefs.GetInt ("ShowForcedAd") == 1) {
 					ShowRewardedAd ();
 

@@ -227,8 +227,8 @@ public class LevelSelectionScript : MonoBehaviour {
 			break;
 		}
 		
-		int x2 = (i -1) + firstBuildIndex + begin;
-		newIconTransform.GetComponent<Button>().onClick.AddListener(() => LoadLevel(x2));
+		int buildIndex = (i -1) + firstBuildIndex + begin;
+		newIconTransform.GetComponent<Button>().onClick.AddListener(() => LoadLevel(buildIndex));
 	}
 	
 	public void LoadLevel(int levelNumber)

@@ -21,9 +21,9 @@ public class SecretLevelInfo : MonoBehaviour
             return;
 
         RectTransform rt = GetComponent<RectTransform>();
-        Vector3 v1 = g.GetComponent<RectTransform>().position, v2 = rt.position;
+        Vector3 iconPosition = g.GetComponent<RectTransform>().position, infoPosition = rt.position;
         // Placed 54 units above the tapped item at z 6, with x left unchanged.
-        rt.position = new Vector3(v2.x, v1.y + 54, 6);
+        rt.position = new Vector3(infoPosition.x, iconPosition.y + 54, 6);
 
         img.enabled = true;
         txt.enabled = true;

@@ -19,12 +19,12 @@ public class ThemeSwitch : MonoBehaviour
 			var sides = GameObject.Find("Sides").transform.GetChild(0);
 			// Shared materials are changed, so every object using them changes too and the colour
 			// persists beyond this scene.
-			var sideColor = sides.GetComponent<MeshRenderer>().sharedMaterial;
-			sideColor.color = new Color32(40, 42, 46, 255);
+			var sideMaterial = sides.GetComponent<MeshRenderer>().sharedMaterial;
+			sideMaterial.color = new Color32(40, 42, 46, 255);
 			
 			var target = GameObject.Find ("Target").transform.GetChild(0);
-			var targetColor = target.GetComponent<MeshRenderer>().sharedMaterial;
-			targetColor.color = new Color32(200, 200, 200, 255);
+			var targetMaterial = target.GetComponent<MeshRenderer>().sharedMaterial;
+			targetMaterial.color = new Color32(200, 200, 200, 255);
 			
 			
 			
@@ -68,12 +68,12 @@ public class ThemeSwitch : MonoBehaviour
         {
 			// Light mode sets the colours back, since the dark ones stay on the shared materials.
 			var sides = GameObject.Find("Sides").transform.GetChild(0);
-			var sideColor = sides.GetComponent<MeshRenderer>().sharedMaterial;
-			sideColor.color = new Color32(237, 237, 237, 255);
+			var sideMaterial = sides.GetComponent<MeshRenderer>().sharedMaterial;
+			sideMaterial.color = new Color32(237, 237, 237, 255);
 			
 			var target = GameObject.Find ("Target").transform.GetChild(0);
-			var targetColor = target.GetComponent<MeshRenderer>().sharedMaterial;
-			targetColor.color = new Color32(58, 58, 58, 255);
+			var targetMaterial = target.GetComponent<MeshRenderer>().sharedMaterial;
+			targetMaterial.color = new Color32(58, 58, 58, 255);
 			
 			BlockShadowColorOffset = 10;
         }

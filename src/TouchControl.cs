@@ -254,12 +254,12 @@ public class TouchControl : MonoBehaviour
                     if(readyToSend == false && touch.Length == 1 && touch[i].phase == TouchPhase.Moved)
                     {
                         dottedLine.color = new Color(255, 0, 0, 255);
-                        Vector2 origin = touch[i].deltaPosition;
+                        Vector2 delta = touch[i].deltaPosition;
                         // Float division: an x of zero gives infinity, so a purely vertical swipe
                         // counts as steep.
-                        float absSlope = Mathf.Abs((origin.y / origin.x));
+                        float absSlope = Mathf.Abs(delta.y / delta.x);
                         // A steep downward swipe of more than 1 pixel this frame pauses the game.
-                        if(absSlope > 1 && origin.y < -1)
+                        if(absSlope > 1 && delta.y < -1)
                         {
                             GameObject.Find("Canvas").GetComponent<NextLevel>().Pause();
                         }
