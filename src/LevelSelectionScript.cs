@@ -210,12 +210,9 @@ public class LevelSelectionScript : MonoBehaviour {
 			newIconTransform.GetChild(1).GetChild(1).gameObject.SetActive(true);
 			break;
 		case 3:
-			Transform firstStar = newIconTransform.GetChild(1).GetChild(0);
-			firstStar.gameObject.SetActive(true);
-			Transform secondStar = newIconTransform.GetChild(1).GetChild(1);
-			secondStar.gameObject.SetActive(true);
-			Transform thirdStar = newIconTransform.GetChild(1).GetChild(2);
-			thirdStar.gameObject.SetActive(true);
+			newIconTransform.GetChild(1).GetChild(0).gameObject.SetActive(true);
+			newIconTransform.GetChild(1).GetChild(1).gameObject.SetActive(true);
+			newIconTransform.GetChild(1).GetChild(2).gameObject.SetActive(true);
 			threeStarCount++;
 			break;
 		default:

@@ -68,7 +68,7 @@ public class Menu : MonoBehaviour {
         {
             // A stored preference skips the try-me hint; without one the hint shows and the colors
             // stay as set in the scene.
-            LevelPrefs.darkMode = PlayerPrefs.GetInt("Dark") == 1 ? true : false;
+            LevelPrefs.darkMode = PlayerPrefs.GetInt("Dark") == 1;
             SwitchColor();
         }
         else
@@ -102,7 +102,7 @@ public class Menu : MonoBehaviour {
 
         // Scales the info panel growth to the screen shape; at a 16:9 portrait screen (ratio
         // ~1.778) the value stays near 5.38.
-        aspectRatioValue *= (float)Screen.height / (float)Screen.width;
+        aspectRatioValue *= (float)Screen.height / Screen.width;
         aspectRatioValue /= 1.7786666f;
 
         if (LevelPrefs.bannerView != null)

@@ -27,7 +27,7 @@ public class OldBlock : MonoBehaviour
         tf = transform;
         sr = tf.GetComponent<SpriteRenderer>();
         coll2D = tf.GetComponent<Collider2D>();
-        touchControl = GameObject.Find("Touch Control").GetComponent<TouchControl>(); ;
+        touchControl = GameObject.Find("Touch Control").GetComponent<TouchControl>();
         defaultScale = tf.localScale;
         defaultColor = sr.color;
         // An empty tag in the Inspector means the tag is taken from the Target object's

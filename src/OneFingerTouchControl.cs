@@ -116,7 +116,7 @@ public class OneFingerTouchControl : MonoBehaviour
         while (Vector3.Distance(lineEndPos - lineBeginPos, lineDifference) > .5f)
         {
             lineDifference = lineEndPos - lineBeginPos;
-            float vol = UnityEngine.Random.Range(0.3f, 0.6f);
+            float vol = Random.Range(0.3f, 0.6f);
             audioSource.PlayOneShot(sound, vol * volume);
             interval -= .05f;
             interval = Mathf.Clamp(interval, .15f, .25f);

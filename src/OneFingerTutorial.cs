@@ -98,8 +98,7 @@ public class OneFingerTutorial : MonoBehaviour
                         enabled = false;
 
                         // This speeds tutor2's fade to three times normal.
-                        Animation a = tutor2.GetComponent<Animation>();
-                        a["FadeAndHide"].speed = 3;
+                        tutor2.GetComponent<Animation>()["FadeAndHide"].speed = 3;
                         Invoke("Finish", .75f);
                         break;
                 }

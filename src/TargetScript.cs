@@ -67,7 +67,7 @@ public class TargetScript : MonoBehaviour {
 	{
 		// Resets the shared block counter so each level starts numbering blocks from zero.
 		Block.Order = 0;
-		touchObj = GameObject.Find("Touch Control").gameObject;
+		touchObj = GameObject.Find("Touch Control");
 		canvas = GameObject.Find("Canvas").transform;
 		
 		starMid = GameObject.Find("StarMid").GetComponent<Image>();

@@ -14,7 +14,7 @@ public class ThemeSwitch : MonoBehaviour
         if (LevelPrefs.darkMode)
         {
             // Alpha is zero here; the camera background is drawn with its colour only.
-            Camera.main.GetComponent<Camera>().backgroundColor = new Color32(40, 40, 46, 0);
+            Camera.main.backgroundColor = new Color32(40, 40, 46, 0);
 
 			var sides = GameObject.Find("Sides").transform.GetChild(0);
 			// Shared materials are changed, so every object using them changes too and the colour
